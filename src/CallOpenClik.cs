@@ -1,0 +1,16 @@
+using UnityEngine;
+
+public class CallOpenClik : MonoBehaviour {
+    void Start()
+    {        
+    }
+
+    void OnDisable()
+    {     
+    }
+
+
+    void Show()
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class DisableOnIos : MonoBehaviour 
+{
+	public void Awake () 
+	{
+	}
+}
