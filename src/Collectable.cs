@@ -76,8 +76,7 @@ public class Collectable : MonoBehaviour {
 			GameManager.Score.AddGears(GameManager.Player.GearDoubler.IsEnabled ? item.Value * 2 : item.Value);
 			GameManager.Audio.PlaySE(SoundEffect.Item, 0.18f);
 		} else if (item.Action == ActionType.ChangeStars) {
-			// This branch credits the "gears" currency while the stat logged below is "stars".
-			Unibiller.CreditBalance("gears", (decimal)item.Value);
+			Unibiller.CreditBalance("stars", (decimal)item.Value);
 			GameManager.Audio.PlaySE(SoundEffect.SpecialItem, 0.25f);
 			SaveSystem.Stats.Add("stars", item.Value, Melmetra.GearJackBH.StatsType.Gems);
 		} else if (item.Action == ActionType.ChangeKeys) {

@@ -22,7 +22,7 @@ public class MissionManager : MonoBehaviour
 
 	void Awake()
 	{
-		if (GameManager.Instance.AndroidStore == AndroidStore.Google) {
+		if (GameManager.Instance.AndroidStore == AndroidStore.GooglePlay) {
 			Achievements = Resources.Load ("Achievements/Achievements Google", typeof(MissionData)) as MissionData;
 		}
 	}
@@ -237,7 +237,7 @@ public class MissionManager : MonoBehaviour
 			
 			if (element.IsCompleted)
 			{
-				if (GameManager.Instance.AndroidStore == AndroidStore.Google)
+				if (GameManager.Instance.AndroidStore == AndroidStore.GooglePlay)
 				{
 					Prime31.PlayGameServices.unlockAchievement(element.Id, true);
 				}

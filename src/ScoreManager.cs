@@ -213,7 +213,7 @@ public class ScoreManager : MonoBehaviour
             SaveSystem.Score.Best = FinalScore;
             SaveSystem.Stats.Set("best_score", SaveSystem.Score.Best, StatsType.None);
 
-            if (GameManager.Instance.AndroidStore == AndroidStore.Google)
+            if (GameManager.Instance.AndroidStore == AndroidStore.GooglePlay)
             {
                 PlayGameServices.submitScore("LEADERBOARD_DISTANCE_ID_PLACEHOLDER", FinalScore, string.Empty);
             }
@@ -250,7 +250,7 @@ public class ScoreManager : MonoBehaviour
 
         Analytics.CustomEvent(evento, parameters);
 
-        if (GameManager.Instance.AndroidStore == AndroidStore.Google)
+        if (GameManager.Instance.AndroidStore == AndroidStore.GooglePlay)
         {
             PlayGameServices.submitScore("LEADERBOARD_GEARS_ID_PLACEHOLDER", Gears, string.Empty);
             PlayGameServices.submitScore("LEADERBOARD_TELEPORTS_ID_PLACEHOLDER", Multi, string.Empty);

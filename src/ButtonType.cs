@@ -1,0 +1,9 @@
+/// <summary>
+/// The on-screen controls.
+/// </summary>
+public enum ButtonType
+{
+    Jump,
+    Roll,
+    Sneak
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Level difficulty, in ascending order (compared as ints).
+/// </summary>
+public enum GameDifficulty
+{
+    Easy,
+    Medium,
+    Hard,
+    Impossible
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Idle animation of a collectable.
+/// </summary>
+public enum ItemEffect
+{
+    None,
+    Rotate,
+    Scale
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// What a SmartTrigger does when it fires.
+/// </summary>
+public enum TriggerAction
+{
+    Normal,
+    Animate,
+    Deactivate
+}

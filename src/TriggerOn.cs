@@ -1,0 +1,10 @@
+/// <summary>
+/// When a SmartTrigger fires.
+/// </summary>
+public enum TriggerOn
+{
+    Start,
+    Enter,
+    Exit,
+    Touch
+}
