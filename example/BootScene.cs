@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
@@ -14,10 +13,10 @@ static class BootScene
 
     public static void Register()
     {
-        Player = EngineHost.Prefab("Player");
-        Player.tag = "Player";
+        Player = LevelScenes.PlayerPrefab;
         Manager = BuildManager(EngineHost.Prefab("Manager"));
         EngineHost.RegisterScene(0, "Boot", Build);
+        LevelScenes.Register(Manager, EngineHost.Prefab("Localizer"));
     }
 
     static void Build()
@@ -35,13 +34,7 @@ static class BootScene
         GameManager gm = root.AddComponent<GameManager>();
         gm.AndroidStore = AndroidStore.GooglePlay;
         gm.PlayerPrefab = Player;
-        gm.Levels = new List<Level>
-        {
-            new Level { Name = "Start", Type = ZoneType.Japan, IsStartLevel = true },
-            new Level { Name = "Ice", Type = ZoneType.Ice },
-            new Level { Name = "Desert", Type = ZoneType.Desert },
-            new Level { Name = "Jungle", Type = ZoneType.Jungle, IsMiniGame = true }
-        };
+        gm.Levels = LevelScenes.Levels;
 
         Database db = Ui.Add<Database>(root, "Database");
         db.TalentData = (TalentData)Resources.Load("Talents", typeof(TalentData));

@@ -26,7 +26,8 @@ public class GameHost
         get { return quit || EngineHost.QuitRequested; }
     }
 
-    public GameHost(string saveDir, int seed = 0)
+    /// <summary>`scene` names a level scene to start in alone, as a development build played from the editor.</summary>
+    public GameHost(string saveDir, int seed = 0, string scene = null)
     {
         EngineHost.Reset();
         Directory.CreateDirectory(saveDir);
@@ -36,7 +37,10 @@ public class GameHost
         Startup = Guard(() =>
         {
             BootScene.Register();
-            EngineHost.LoadScene(0);
+            if (scene != null)
+                EngineHost.LoadScene(scene);
+            else
+                EngineHost.LoadScene(0);
             EngineHost.Step(Frame);
         });
     }

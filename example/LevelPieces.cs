@@ -11,7 +11,7 @@ static partial class LevelScenes
     const GameDifficulty E = GameDifficulty.Easy, M = GameDifficulty.Medium, H = GameDifficulty.Hard, I = GameDifficulty.Impossible;
     const ItemRarity C = ItemRarity.Common, U = ItemRarity.Uncommon, R = ItemRarity.Rare, X = ItemRarity.Epic;
 
-    static LevelData data;
+    static LevelData data, bonus;
     static GameObject lastBlock;
     static ItemData items;
 
@@ -53,26 +53,26 @@ static partial class LevelScenes
 
         Piece("Hill", 40, E, C, p =>
         {
-            Slope(p, 0, 0, 14, 5.1f);
-            Floor(p, 14, 18, 5.1f);
-            Slope(p, 18, 5.1f, 32, 0);
+            Slope(p, 0, 0, 19, 4);
+            Floor(p, 19, 21, 4);
+            Slope(p, 21, 4, 32, 0);
             Floor(p, 32, 40);
             ZoomTrigger zoom = Zone(p, "Zoom", 2, 1).AddComponent<ZoomTrigger>();
             zoom.Zoom = 45;
             zoom.Offset = new Vector3(3, 1, 0);
             Zone(p, "Reset Zoom", 34, 1).AddComponent<ResetZoomTrigger>().Delay = 0.5f;
-            Pickup(p, 16, 6.1f, Gear);
+            Pickup(p, 20, 5, Gear);
         });
 
         Piece("Cliff", 30, E, U, p =>
         {
-            Slope(p, 0, 0, 12, 4.4f);
-            Floor(p, 12, 18, 4.4f);
-            Floor(p, 18, 30);
-            ShakeTrigger shake = Zone(p, "Landing Shake", 21, 1).AddComponent<ShakeTrigger>();
+            Slope(p, 0, 0, 16.5f, 3.5f);
+            Floor(p, 16.5f, 20, 3.5f);
+            Floor(p, 20, 30);
+            ShakeTrigger shake = Zone(p, "Landing Shake", 22, 1).AddComponent<ShakeTrigger>();
             shake.Power = new Vector3(1, 0.5f, 0);
             shake.Duration = 0.5f;
-            PlayAudioOnTrigger thud = Zone(p, "Landing Sound", 20, 1).AddComponent<PlayAudioOnTrigger>();
+            PlayAudioOnTrigger thud = Zone(p, "Landing Sound", 21, 1).AddComponent<PlayAudioOnTrigger>();
             thud.Effect = SoundEffect.Impact;
             thud.Delay = 0.2f;
         });
@@ -196,7 +196,7 @@ static partial class LevelScenes
         {
             Floor(p, 0, 10);
             Floor(p, 30, 40);
-            Trick trick = Zone(p, "Trick", 8, 1).AddComponent<Trick>();
+            Trick trick = Zone(p, "Trick", 8, 1, 4).AddComponent<Trick>();
             trick.Sprite = At(trick.gameObject, "Trick Sign", 0, 2.5f);
             trick.Path = new Transform[]
             {
@@ -252,6 +252,9 @@ static partial class LevelScenes
             secret.GameObjectTarget.SetActive(false);
         });
 
+        string[] safe = { "Gears", "Pickups", "Hill", "Cliff", "Slide", "Trick" };
+        bonus = new LevelData { name = "Bonus", LevelElements = data.LevelElements.FindAll(e => Array.IndexOf(safe, e.Prefab.name) >= 0) };
+
         lastBlock = EngineHost.Prefab("Last Block");
         Floor(lastBlock, 0, 80);
         for (int i = 0; i < 6; i++)
@@ -295,7 +298,10 @@ static partial class LevelScenes
         Box(parent, "Floor", (from + to) / 2, top - 0.5f, to - from, 1);
     }
 
-    /// <summary>A tilted solid box whose top runs from (ax, ay) to (bx, by); going down it grinds.</summary>
+    /// <summary>
+    /// A tilted solid box whose top runs from (ax, ay) to (bx, by). Going down at 20 degrees grinds;
+    /// the way up is 12 degrees, gentle enough that a jump onto it lands on it.
+    /// </summary>
     static void Slope(GameObject parent, float ax, float ay, float bx, float by)
     {
         float dx = bx - ax, dy = by - ay, len = (float)Math.Sqrt(dx * dx + dy * dy);

@@ -10,13 +10,18 @@ static partial class LevelScenes
 {
     const float Y0 = -20;
 
-    /// <summary>GameManager.Levels: Levels[0] is the start level, scene 1; then scenes 2, 3, 4.</summary>
+    /// <summary>
+    /// GameManager.Levels: Levels[0] is the start level, scene 1; then scenes 2 to 5. The mini-game
+    /// (its copter flies on jump) draws only pieces without traps: CopterController turns every
+    /// TrapTriggered into a death, even one the shield would stop.
+    /// </summary>
     public static readonly List<Level> Levels = new List<Level>
     {
         new Level { Name = "Start", Type = ZoneType.Japan, IsStartLevel = true },
         new Level { Name = "Ice", Type = ZoneType.Ice },
         new Level { Name = "Desert", Type = ZoneType.Desert },
-        new Level { Name = "Jungle", Type = ZoneType.Jungle, IsMiniGame = true }
+        new Level { Name = "Jungle", Type = ZoneType.Jungle },
+        new Level { Name = "Engine", Type = ZoneType.WH_Engine, IsMiniGame = true }
     };
 
     static GameObject manager, localizer;
@@ -25,7 +30,7 @@ static partial class LevelScenes
     public static void Register(GameObject managerPrefab, GameObject localizerPrefab)
     {
         manager = managerPrefab;
-        localizer = localizerPrefab ? localizerPrefab : EngineHost.Prefab("Localizer");
+        localizer = localizerPrefab;
         BuildPieces();
         for (int i = 0; i < Levels.Count; i++)
         {
@@ -43,7 +48,7 @@ static partial class LevelScenes
 
         float start = level.IsStartLevel ? 40 : 30;
         LevelGenerator gen = Ui.Go(null, "Level Generator").AddComponent<LevelGenerator>();
-        gen.Data = data;
+        gen.Data = level.IsMiniGame ? bonus : data;
         gen.LastBlock = lastBlock;
         gen.Length = 10;
         gen.StartingPosition = new Vector3(start, Y0, 0);
@@ -56,7 +61,7 @@ static partial class LevelScenes
         best.label = best.gameObject.AddComponent<TextMesh>();
 
         // The zone trap sets: hazards overhead, only a jump meets them.
-        TrapsActivator traps = At(intro, "Traps", 22, 0).AddComponent<TrapsActivator>();
+        TrapsActivator traps = At(intro, "Traps", start - 7, 0).AddComponent<TrapsActivator>();
         traps.Japan = TrapSet(traps.gameObject, "Japan Traps", DeathType.Acid);
         traps.Ice = TrapSet(traps.gameObject, "Ice Traps", DeathType.Normal);
         traps.Desert = TrapSet(traps.gameObject, "Desert Traps", DeathType.Sand);
@@ -80,7 +85,7 @@ static partial class LevelScenes
         }
         if (level.IsMiniGame)
         {
-            GameObject copter = At(null, "Copter", 4, Y0 + 4);
+            GameObject copter = At(null, "Mini Copter", 4, Y0 + 4);
             copter.AddComponent<CharacterController>();
             copter.AddComponent<MeshRenderer>();
             CopterController cc = copter.AddComponent<CopterController>();
@@ -110,8 +115,6 @@ static partial class LevelScenes
         RuntimeAnimatorController rc = new RuntimeAnimatorController { name = "Camera" };
         rc.AddState("Idle");
         rc.AddState("Cutscene");
-        rc.AddState("Follow");
-        rc.SetNext("Cutscene", "Follow", 3);
         object[] events =
         {
             0f, "HideGUI", null, 0f, "SetupPlayerSpeed", 10f, 0.3f, "PlayStepsSound", null,
@@ -126,7 +129,7 @@ static partial class LevelScenes
 
         PlatformCamera pc = cam.AddComponent<PlatformCamera>();
         pc.CameraData = Resources.Load<CameraData>("CameraData");
-        pc.PanoramicHeight = Y0 + 5;
+        pc.PanoramicHeight = Y0 + 3.5f;
 
         CutsceneManager cm = cam.AddComponent<CutsceneManager>();
         cm.Verme = Anim(At(intro, "Verme", 16, 0, false), "Verme");

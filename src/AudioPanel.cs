@@ -21,6 +21,7 @@ public class AudioPanel : MonoBehaviour {
 		// The setting stores "enabled", so the mute call takes its inverse.
 		GameManager.Audio.MuteMusic(!enable);
 		Music.alpha = enable ? 1f : 0.4f;
+		SaveSystem.SaveGame();
 	}
 	
 	public void OnMuteAudio() {
@@ -28,6 +29,7 @@ public class AudioPanel : MonoBehaviour {
 		SaveSystem.Settings.AudioEnabled = enable;
 		GameManager.Audio.MuteAudio(!enable);
 		Audio.alpha = enable ? 1f : 0.4f;
+		SaveSystem.SaveGame();
 		
 	}
 	
