@@ -232,7 +232,7 @@ static partial class LevelScenes
             rolling.disableInSeconds = 8;
         });
 
-        Piece("Breakable", 30, I, C, p =>
+        Piece("Breakable", 30, I, X, p =>
         {
             Floor(p, 0, 30);
             DeathTrigger wall = Kill(p, "Wall", 10, 0.6f, 1, 1.2f, DeathType.Normal, true);
