@@ -53,6 +53,8 @@ static class BootScene
                 f.SetValue(audio, new AudioClip { name = f.Name });
         }
         audio.BGM.loop = audio.BGS.loop = true;
+        audio.BGM.clip = new AudioClip { name = "Music" };
+        audio.BGS.clip = new AudioClip { name = "Ambience" };
 
         Ui.Add<MissionManager>(root, "MissionManager");
         Ui.Add<SocialManager>(root, "SocialManager");

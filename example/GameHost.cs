@@ -170,9 +170,10 @@ public class GameHost
         {
             Collider c = go.GetComponent<Collider>();
             UIButton b = go.GetComponent<UIButton>();
+            // Only GUI widgets take a tap: a level trigger with OnClick (SmartTrigger) is no button.
             bool tap = b != null ? b.isEnabled
                 : go.GetComponent<UIToggle>() != null || go.GetComponent<UISimpleButton>() != null
-                || c != null && c.enabled && HasOnClick(go);
+                || c != null && c.enabled && go.GetComponent<UIWidget>() != null && HasOnClick(go);
             if (tap && (c == null || c.enabled))
                 names.Add(go.name);
         }

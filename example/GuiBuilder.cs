@@ -151,6 +151,7 @@ static class GuiBuilder
             mb.IdleColor = Color.white;
             mb.PressColor = Color.gray;
             gui.Controls[i] = mb.gameObject;
+            mb.gameObject.SetActive(false);
         }
 
         GameObject pause = Panel("Pause Menu");
@@ -184,6 +185,7 @@ static class GuiBuilder
         c.AddState("Missions", missions, closeMissions);
         c.AddState("Quit Game", quit);
         c.AddState("Gameplay", hud);
+        c.AddEvent("Gameplay", 0f, "ActivateTouchControls");
         c.AddState("Pause", pause, audio);
         c.AddState("Save Me", saveMe);
         c.AddState("Game Over", over);

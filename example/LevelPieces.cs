@@ -69,10 +69,10 @@ static partial class LevelScenes
             Slope(p, 0, 0, 16.5f, 3.5f);
             Floor(p, 16.5f, 20, 3.5f);
             Floor(p, 20, 30);
-            ShakeTrigger shake = Zone(p, "Landing Shake", 22, 1).AddComponent<ShakeTrigger>();
+            ShakeTrigger shake = Zone(p, "Landing Shake", 22, 1, 6).AddComponent<ShakeTrigger>();
             shake.Power = new Vector3(1, 0.5f, 0);
             shake.Duration = 0.5f;
-            PlayAudioOnTrigger thud = Zone(p, "Landing Sound", 21, 1).AddComponent<PlayAudioOnTrigger>();
+            PlayAudioOnTrigger thud = Zone(p, "Landing Sound", 21, 1, 6).AddComponent<PlayAudioOnTrigger>();
             thud.Effect = SoundEffect.Impact;
             thud.Delay = 0.2f;
         });

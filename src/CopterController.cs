@@ -67,7 +67,7 @@ public class CopterController : MonoBehaviour {
 
 	void OnTrapTriggered(TrapTriggered Trap)
 	{
-		Events.instance.Raise(new PlayerDeath(Trap));
+		this.Die(Trap);
 	}
 
 	public void Hide()

@@ -20,7 +20,7 @@ public class PowerUp : MonoBehaviour {
 		InvokeRepeating("Check", 0, 1);
 	}
 
-	private void Start() {
+	private void Awake() {
 		thisGo = gameObject;
 
 		if (Improvable) {
