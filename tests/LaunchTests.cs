@@ -57,6 +57,21 @@ public class LaunchTests : HostFixture
     }
 
     [Fact]
+    public void GameCenterAsksForSignInAndReportsNothingWithoutIt()
+    {
+        Launch();
+        GameCenterManager.Instance.Initialize();
+        GameCenterManager.Instance.ReportScore("board", 10);
+        GameCenterManager.Instance.ShowLeaderboardUI();
+        string said = Run("wait 0");
+        Assert.Contains("[Social] Authenticate() -> False", said);
+        Assert.Contains("Failed to authenticate", said);
+        Assert.Contains("ERROR: GameCenter user not authenticated", said);
+        Assert.DoesNotContain("ReportScore(", said);
+        Assert.DoesNotContain("ShowLeaderboardUI", said);
+    }
+
+    [Fact]
     public void StatisticsAndWalletLabelsShowTheSavedValues()
     {
         string start = Launch();
