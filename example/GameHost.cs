@@ -245,11 +245,10 @@ public class GameHost
         output.Append(line).Append('\n');
     }
 
-    /// <summary>Takes the engine's printed lines (a line may hold line breaks of a label's text).</summary>
+    /// <summary>Takes the engine's printed lines.</summary>
     class HostWriter : TextWriter
     {
         readonly GameHost host;
-        readonly StringBuilder pending = new StringBuilder();
 
         public HostWriter(GameHost host)
         {
@@ -263,22 +262,7 @@ public class GameHost
 
         public override void WriteLine(string value)
         {
-            pending.Append(value);
-            host.Print(pending.ToString());
-            pending.Clear();
-        }
-
-        public override void Write(char value)
-        {
-            if (value == '\n')
-            {
-                host.Print(pending.ToString());
-                pending.Clear();
-            }
-            else if (value != '\r')
-            {
-                pending.Append(value);
-            }
+            host.Print(value);
         }
     }
 }

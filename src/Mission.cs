@@ -14,7 +14,7 @@ namespace Melmetra.GearJackBH
         public List<MissionCondition> Conditions = new List<MissionCondition>();
 
         /// <summary>
-        /// Takes a deep copy of source; a condition without a BaseValue uses its Value as base.
+        /// Takes a deep copy of source.
         /// </summary>
         public void Copy(Mission source)
         {
@@ -29,7 +29,7 @@ namespace Melmetra.GearJackBH
                     StatsName = c.StatsName,
                     StatsType = c.StatsType,
                     Value = c.Value,
-                    BaseValue = c.BaseValue != 0 ? c.BaseValue : c.Value,
+                    BaseValue = c.BaseValue,
                     ValuePerLevel = c.ValuePerLevel
                 });
             }

@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using Melmetra.GearJackBH;
 using Newtonsoft.Json;
@@ -10,7 +9,7 @@ using UnityEngine;
 /// </summary>
 public static class SaveSystem
 {
-    public const string FileName = "save.json";
+    private const string FileName = "save.json";
 
     private static GameData data;
 
@@ -50,30 +49,17 @@ public static class SaveSystem
     public static Score Score { get { return SavedData.Score; } }
 
     /// <summary>
-    /// Reads the save file, or starts a new game when there is none or it can't be read.
+    /// Reads the save file, or starts a new game when there is none.
     /// </summary>
     public static void InitializeOrLoad()
     {
-        data = null;
-        if (File.Exists(FilePath))
-        {
-            try
-            {
-                data = JsonConvert.DeserializeObject<GameData>(File.ReadAllText(FilePath), settings);
-            }
-            catch (Exception e)
-            {
-                Debug.Log("Save file unreadable, starting a new game: " + e.Message);
-            }
-        }
-
-        if (data == null)
-            data = new GameData();
+        data = File.Exists(FilePath)
+            ? JsonConvert.DeserializeObject<GameData>(File.ReadAllText(FilePath), settings)
+            : new GameData();
     }
 
     public static void SaveGame()
     {
-        Directory.CreateDirectory(Application.persistentDataPath);
         File.WriteAllText(FilePath, JsonConvert.SerializeObject(SavedData, settings));
     }
 }

@@ -33,7 +33,7 @@ public static class Utility
     public static void SetGameLanguage(string language)
     {
         string[] known = Localization.knownLanguages;
-        Localization.language = known != null && Array.IndexOf(known, language) >= 0 ? language : "English";
+        Localization.language = Array.IndexOf(known, language) >= 0 ? language : "English";
     }
 
     public static IEnumerator LoadLevelDelayed(int level, float seconds)

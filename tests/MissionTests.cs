@@ -7,7 +7,7 @@ public class MissionTests
     {
         var m = new Mission { Id = "m_jump", Name = "Jumper" };
         m.Conditions.Add(new MissionCondition { StatsName = "jumps", StatsType = StatsType.Run, BaseValue = 10, ValuePerLevel = 5 });
-        m.Conditions.Add(new MissionCondition { StatsName = "rolls", StatsType = StatsType.Run, Value = 3 });
+        m.Conditions.Add(new MissionCondition { StatsName = "rolls", StatsType = StatsType.Run, BaseValue = 3 });
         return m;
     }
 
