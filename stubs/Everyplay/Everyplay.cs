@@ -6,18 +6,18 @@ using UnityEngine;
 /// at once that recording is ready.</summary>
 public static class Everyplay
 {
-    static Action<bool> ready;
     static bool recording, paused;
+
+    internal static void Reset() { recording = paused = false; }
 
     public static event Action<bool> ReadyForRecording
     {
         add
         {
-            ready += value;
             EngineHost.Print("[Everyplay] ReadyForRecording(True)");
             value(true);
         }
-        remove { ready -= value; }
+        remove { }
     }
 
     public static bool IsRecording()

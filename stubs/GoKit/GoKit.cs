@@ -10,6 +10,8 @@ public static class Go
     static GoRunner runner;
     internal static readonly List<GoTween> Shakes = new List<GoTween>();
 
+    internal static void Reset() { Shakes.Clear(); }
+
     /// <summary>Moves target as the config says over duration seconds.</summary>
     public static GoTween to(Transform target, float duration, GoTweenConfig config)
     {

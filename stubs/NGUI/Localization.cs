@@ -1,7 +1,6 @@
 // Stand-in for NGUI's Localization (a UI library): an English key -> text table from Resources/Localization.json.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using Newtonsoft.Json;
 using UnityEngine;
 
@@ -36,8 +35,6 @@ public static class Localization
             if (mTable != null) return mTable;
             TextAsset asset = Resources.Load("Localization", typeof(TextAsset)) as TextAsset;
             string json = asset != null && !string.IsNullOrEmpty(asset.text) ? asset.text : null;
-            string path = Path.Combine(AppContext.BaseDirectory, "Resources", "Localization.json");
-            if (json == null && File.Exists(path)) json = File.ReadAllText(path);
             mTable = (json != null ? JsonConvert.DeserializeObject<Dictionary<string, string>>(json) : null) ?? new Dictionary<string, string>();
             return mTable;
         }

@@ -22,12 +22,9 @@ public static class NGUITools
     }
 }
 
-/// <summary>Lays its children out by name: rows of 'columns' (0 = one row), widget sizes plus padding.</summary>
+/// <summary>Lays its children out by name in one column, top down, by their widget sizes.</summary>
 public class UITable : MonoBehaviour
 {
-    public int columns = 1;
-    public Vector2 padding;
-
     public void Reposition()
     {
         List<Transform> list = new List<Transform>();
@@ -36,31 +33,21 @@ public class UITable : MonoBehaviour
             list.Add(transform.GetChild(i));
         }
         list.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
-        float x = 0f, y = 0f, rowHeight = 0f;
-        for (int i = 0; i < list.Count; i++)
+        float y = 0f;
+        foreach (Transform t in list)
         {
-            UIWidget w = list[i].GetComponent<UIWidget>();
+            UIWidget w = t.GetComponent<UIWidget>();
             float cw = w != null ? w.width : 0f, ch = w != null ? w.height : 0f;
-            list[i].localPosition = new Vector3(x + cw / 2f, y - ch / 2f, 0f);
-            x += cw + padding.x;
-            rowHeight = System.Math.Max(rowHeight, ch);
-            if (columns > 0 && (i + 1) % columns == 0)
-            {
-                x = 0f;
-                y -= rowHeight + padding.y;
-                rowHeight = 0f;
-            }
+            t.localPosition = new Vector3(cw / 2f, y - ch / 2f, 0f);
+            y -= ch;
         }
     }
 }
 
-/// <summary>Scroll area: keeps its drag amount (0,0 = top left).</summary>
+/// <summary>Scroll area (nothing scrolls here).</summary>
 public class UIScrollView : MonoBehaviour
 {
-    public Vector2 dragAmount;
-
     public void ResetPosition()
     {
-        dragAmount = new Vector2(0f, 0f);
     }
 }

@@ -14,7 +14,6 @@ public class EventDelegate
     public string methodName;
     Callback mCallback;
 
-    public EventDelegate() {}
     public EventDelegate(Callback call) { mCallback = call; }
     public EventDelegate(MonoBehaviour target, string methodName) { this.target = target; this.methodName = methodName; }
 
@@ -52,17 +51,6 @@ public class EventDelegate
         EventDelegate d = list.Find(e => e != null && e.mCallback == callback);
         if (d == null) list.Add(d = new EventDelegate(callback));
         return d;
-    }
-
-    public static void Add(List<EventDelegate> list, EventDelegate del)
-    {
-        if (!list.Contains(del)) list.Add(del);
-    }
-
-    public static EventDelegate Set(List<EventDelegate> list, Callback callback)
-    {
-        list.Clear();
-        return Add(list, callback);
     }
 }
 

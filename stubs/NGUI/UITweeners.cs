@@ -2,14 +2,13 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>Runs while enabled: moves its factor from 0 to 1 (or back) over duration, then runs onFinished.</summary>
+/// <summary>Runs while enabled, on unscaled time: moves its factor from 0 to 1 (or back) over duration, then runs onFinished.</summary>
 public abstract class UITweener : MonoBehaviour
 {
-    public enum Style { Once, Loop, PingPong }
+    public enum Style { Once, PingPong }
 
     public Style style = Style.Once;
     public float duration = 1f;
-    public bool ignoreTimeScale = true;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     float mFactor;
@@ -40,13 +39,8 @@ public abstract class UITweener : MonoBehaviour
 
     protected void Update()
     {
-        float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-        float f = mFactor + (duration > 0f ? dt / duration : 1f) * mDirection;
-        if (style == Style.Loop)
-        {
-            f -= (float)System.Math.Floor(f);
-        }
-        else if (style == Style.PingPong && (f > 1f || f < 0f))
+        float f = mFactor + (duration > 0f ? Time.unscaledDeltaTime / duration : 1f) * mDirection;
+        if (style == Style.PingPong && (f > 1f || f < 0f))
         {
             f = f > 1f ? 2f - f : -f;
             mDirection = -mDirection;

@@ -84,10 +84,12 @@ public class UISpriteData
 /// <summary>Atlas of blank placeholder sprites; an unknown name is added at 100x100.</summary>
 public class UIAtlas
 {
-    /// <summary>Stand-in only: the atlas of sprites that have none set.</summary>
+    /// <summary>Stand-in only: the one atlas, which every sprite uses.</summary>
     public static readonly UIAtlas Default = new UIAtlas();
 
     public List<UISpriteData> spriteList = new List<UISpriteData>();
+
+    internal static void Reset() { Default.spriteList.Clear(); }
 
     public UISpriteData GetSprite(string name)
     {
@@ -102,14 +104,13 @@ public class UIAtlas
     }
 }
 
-/// <summary>Widget showing one sprite of an atlas.</summary>
+/// <summary>Widget showing one sprite of the atlas.</summary>
 public class UISprite : UIWidget
 {
-    public UIAtlas atlas;
     public string spriteName;
 
     public UISpriteData GetAtlasSprite()
     {
-        return (atlas ?? UIAtlas.Default).GetSprite(spriteName);
+        return UIAtlas.Default.GetSprite(spriteName);
     }
 }

@@ -9,8 +9,7 @@ using UnityEngine;
 public enum UnibillState
 {
     SUCCESS,
-    SUCCESS_WITH_ERRORS,
-    CRITICAL_ERROR
+    SUCCESS_WITH_ERRORS
 }
 
 /// <summary>A product of the store, as read from Resources/unibillInventory.json.</summary>
@@ -42,8 +41,6 @@ namespace Unibill
 {
     public class PurchaseFailedEvent
     {
-        public PurchasableItem PurchasedItem;
-        public string Message;
     }
 }
 
@@ -63,6 +60,13 @@ public static class Unibiller
 
     static Inventory inventory;
     static Wallet wallet;
+
+    /// <summary>Forgets the loaded products and wallet: the next call reads them (from the then persistentDataPath).</summary>
+    internal static void Reset()
+    {
+        inventory = null;
+        wallet = null;
+    }
 
     public static event Action<UnibillState> onBillerReady;
     public static event Action<PurchasableItem> onPurchaseComplete;
@@ -100,12 +104,11 @@ public static class Unibiller
 
     static PurchasableItem Find(string id)
     {
-        return Loaded != null ? inventory.products.Find(p => p.Id == id) : null;
-    }
-
-    public static PurchasableItem[] AllPurchasableItems
-    {
-        get { return Loaded != null ? inventory.products.ToArray() : null; }
+        if (wallet == null)
+        {
+            Initialise(null);
+        }
+        return inventory.products.Find(p => p.Id == id);
     }
 
     public static PurchasableItem GetPurchasableItemById(string id)
@@ -121,7 +124,7 @@ public static class Unibiller
         EngineHost.Print("[Unibill] initiatePurchase(" + (item == null ? "null" : item.Id) + ") -> failed (unpaid)");
         if (onPurchaseFailed != null)
         {
-            onPurchaseFailed(new Unibill.PurchaseFailedEvent { PurchasedItem = item, Message = "unpaid" });
+            onPurchaseFailed(new Unibill.PurchaseFailedEvent());
         }
     }
 

@@ -30,6 +30,8 @@ namespace UnityEngine.Advertisements
 
         static bool initialized;
 
+        internal static void Reset() { initialized = isShowing = false; }
+
         public static DebugLevel debugLevel { get; set; }
         public static bool allowPrecache { get; set; }
         public static bool isSupported { get { return true; } }

@@ -124,11 +124,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isPlaying
-        {
-            get { return R.cur != null; }
-        }
-
         public bool IsPlaying(string name)
         {
             AnimationState s = R.cur;

@@ -136,11 +136,6 @@ namespace UnityEngine
             R.triggers.Add(name);
         }
 
-        public void ResetTrigger(string name)
-        {
-            R.triggers.Remove(name);
-        }
-
         public void SetBool(string name, bool value)
         {
             R.values[name] = value;
@@ -153,17 +148,6 @@ namespace UnityEngine
         }
 
         public void SetFloat(string name, float value)
-        {
-            R.values[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            object v;
-            return R.values.TryGetValue(name, out v) && v is float ? (float)v : 0f;
-        }
-
-        public void SetInteger(string name, int value)
         {
             R.values[name] = value;
         }

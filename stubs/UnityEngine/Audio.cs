@@ -24,9 +24,11 @@ namespace UnityEngine
             get { return playing || oneShot > 0f; }
         }
 
-        /// <summary>Plays from the start, or resumes after Pause.</summary>
+        /// <summary>Plays from the start, or resumes after Pause; a disabled or inactive source refuses, as in the engine.</summary>
         public void Play()
         {
+            if (!Playable)
+                return;
             if (!paused)
                 time = 0f;
             paused = false;
@@ -47,8 +49,13 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
-            if (clip != null)
+            if (clip != null && Playable)
                 oneShot = Mathf.Max(oneShot, clip.length / Mathf.Max(pitch, 0.01f));
+        }
+
+        bool Playable
+        {
+            get { return enabled && gameObject.activeInHierarchy; }
         }
 
         internal override void EngineDisable()

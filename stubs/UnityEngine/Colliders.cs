@@ -54,15 +54,6 @@ namespace UnityEngine
         internal override Vector3 LocalHalf { get { return new Vector3(radius, radius, radius); } }
     }
 
-    [Flags]
-    public enum CollisionFlags
-    {
-        None = 0,
-        Sides = 1,
-        Above = 2,
-        Below = 4
-    }
-
     /// <summary>
     /// An upright capsule moved by Move: it passes through walls, lands on the ground plane (y = 0) and
     /// on the tops of solid boxes, climbs up to stepOffset and keeps to a surface up to stepOffset
@@ -84,11 +75,11 @@ namespace UnityEngine
         internal override Vector3 LocalCenter { get { return center; } }
         internal override Vector3 LocalHalf { get { return new Vector3(radius, Math.Max(height * 0.5f, radius), radius); } }
 
-        public CollisionFlags Move(Vector3 motion)
+        public void Move(Vector3 motion)
         {
             if (!Live)
             {
-                return CollisionFlags.None;
+                return;
             }
             Transform t = transform;
             Vector3 start = t.position;
@@ -115,7 +106,6 @@ namespace UnityEngine
             }
             t.position = p;
             lastVelocity = Time.deltaTime > 0 ? (p - start) / Time.deltaTime : Vector3.zero;
-            return grounded ? CollisionFlags.Below : CollisionFlags.None;
         }
     }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine
 
         public GameObject gameObject { get { return go; } }
         public Transform transform { get { return go.transform; } }
-        public string tag { get { return go.tag; } set { go.tag = value; } }
         public override string name { get { return go.name; } set { go.name = value; } }
 
         /// <summary>Once, when the object first becomes active in hierarchy.</summary>
@@ -64,8 +63,7 @@ namespace UnityEngine
         public bool CompareTag(string tag) { return go.tag == tag; }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public T[] GetComponents<T>() { return go.GetComponents<T>(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return go.GetComponentsInChildren<T>(includeInactive); }
+        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
     }
 
     public class Behaviour : Component

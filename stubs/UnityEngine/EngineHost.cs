@@ -87,7 +87,7 @@ namespace UnityEngine
             if (Time.deltaTime > 0f)
             {
                 Each("FixedUpdate");
-                Physics.Step(Time.fixedDeltaTime);
+                Physics.Step(Time.deltaTime);
             }
             Each("Update");
             ForEach(c => { if (c.Running) c.EngineUpdate(Time.deltaTime); });
@@ -168,6 +168,12 @@ namespace UnityEngine
             MonoBehaviour.ClearScheduled();
             Resources.Clear();
             Time.Reset();
+            Physics.Reset();
+            Advertisements.Advertisement.Reset();
+            global::Everyplay.Reset();
+            global::Unibiller.Reset();
+            global::Go.Reset();
+            global::UIAtlas.Reset();
             QuitRequested = false;
         }
     }

@@ -19,8 +19,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") {}
-
         public GameObject(string name)
         {
             this.name = name;
@@ -124,25 +122,19 @@ namespace UnityEngine
 
         public T GetComponent<T>() { return components.OfType<T>().FirstOrDefault(); }
         public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
-        public T GetComponentInChildren<T>(bool includeInactive = false) { return GetComponentsInChildren<T>(includeInactive).FirstOrDefault(); }
+        public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>().FirstOrDefault(); }
 
-        /// <summary>This object's and its children's, depth first (on active objects unless includeInactive).</summary>
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        /// <summary>This object's and its active children's, depth first (none when inactive).</summary>
+        public T[] GetComponentsInChildren<T>()
         {
-            if (!includeInactive && !ActiveChain) return new T[0];
-            return components.OfType<T>().Concat(mTransform.children.SelectMany(c => c.go.GetComponentsInChildren<T>(includeInactive))).ToArray();
+            if (!ActiveChain) return new T[0];
+            return components.OfType<T>().Concat(mTransform.children.SelectMany(c => c.go.GetComponentsInChildren<T>())).ToArray();
         }
 
         /// <summary>Messages.Send by name; a null value sends no argument.</summary>
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
             Messages.Send(this, methodName, value, value != null);
-        }
-
-        public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            SendMessage(methodName, value, options);
-            foreach (Transform child in mTransform.children.ToArray()) child.go.BroadcastMessage(methodName, value, options);
         }
 
         /// <summary>An active object by name.</summary>

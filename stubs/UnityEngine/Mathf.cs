@@ -7,7 +7,6 @@ namespace UnityEngine
     public static class Mathf
     {
         public const float Deg2Rad = (float)(Math.PI / 180);
-        public const float Rad2Deg = (float)(180 / Math.PI);
         public const float Infinity = float.PositiveInfinity;
 
         public static float Abs(float f) { return Math.Abs(f); }
@@ -28,43 +27,13 @@ namespace UnityEngine
     public static class Random
     {
         static System.Random rng = new System.Random();
-        static int currentSeed;
 
-        public static void InitState(int seed)
-        {
-            currentSeed = seed;
-            rng = new System.Random(seed);
-        }
-
-        public static int seed
-        {
-            get { return currentSeed; }
-            set { InitState(value); }
-        }
+        public static void InitState(int seed) { rng = new System.Random(seed); }
 
         /// <summary>An int in [min, max); min when max &lt;= min.</summary>
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 
-        /// <summary>A float in [min, max].</summary>
-        public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
-
         public static float value { get { return (float)rng.NextDouble(); } }
-
-        /// <summary>A point inside the unit sphere (rejection sampling).</summary>
-        public static Vector3 insideUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector3 v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-                    if (v.sqrMagnitude <= 1)
-                    {
-                        return v;
-                    }
-                }
-            }
-        }
     }
 
     /// <summary>A bit set of layers.</summary>

@@ -4,17 +4,15 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class YieldInstruction {}
-
     /// <summary>Waits on scaled time (it stalls while Time.timeScale is 0).</summary>
-    public sealed class WaitForSeconds : YieldInstruction
+    public sealed class WaitForSeconds
     {
         internal readonly float seconds;
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
     /// <summary>A running coroutine; yielding it waits until it ends.</summary>
-    public sealed class Coroutine : YieldInstruction
+    public sealed class Coroutine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
@@ -47,7 +45,6 @@ namespace UnityEngine
 
         public void CancelInvoke() { invokes.RemoveAll(p => ReferenceEquals(p.owner, this)); }
         public void CancelInvoke(string methodName) { invokes.RemoveAll(p => ReferenceEquals(p.owner, this) && p.method == methodName); }
-        public bool IsInvoking(string methodName) { return invokes.Exists(p => ReferenceEquals(p.owner, this) && p.method == methodName); }
 
         /// <summary>Runs the routine to its first yield now; an inactive object starts nothing.</summary>
         public Coroutine StartCoroutine(IEnumerator routine) { return Run(routine, null); }
@@ -66,7 +63,6 @@ namespace UnityEngine
         }
 
         public void StopCoroutine(string methodName) { StopRoutines(gameObject, this, methodName); }
-        public void StopAllCoroutines() { StopRoutines(gameObject, this, null); }
 
         Coroutine Run(IEnumerator routine, string method)
         {

@@ -49,18 +49,12 @@ namespace UnityEngine
         public Vector3 point;
         public Vector3 normal;
         public float distance;
-        public Collider collider;
-
-        public Transform transform { get { return collider != null ? collider.transform : null; } }
     }
 
     /// <summary>What OnCollisionEnter receives: the other side.</summary>
     public class Collision
     {
-        public Collider collider;
-
-        public GameObject gameObject { get { return collider.gameObject; } }
-        public Transform transform { get { return collider.transform; } }
+        public GameObject gameObject { get; internal set; }
     }
 
     /// <summary>
@@ -74,6 +68,8 @@ namespace UnityEngine
 
         /// <summary>Player/other collider pairs overlapping at the last step.</summary>
         static HashSet<KeyValuePair<Collider, Collider>> touching = new HashSet<KeyValuePair<Collider, Collider>>(new PairComparer());
+
+        internal static void Reset() { touching.Clear(); }
 
         /// <summary>
         /// A ray against the ground plane and the tops of solid boxes (hit from above only), on the layers
@@ -116,7 +112,6 @@ namespace UnityEngine
                         best = t;
                         found = true;
                         hit.normal = n;
-                        hit.collider = b;
                     }
                 }
             }
@@ -244,8 +239,8 @@ namespace UnityEngine
                 }
                 else
                 {
-                    Messages.Send(o.gameObject, "OnCollisionEnter", Hit(p), true);
-                    Messages.Send(p.gameObject, "OnCollisionEnter", Hit(o), true);
+                    Messages.Send(o.gameObject, "OnCollisionEnter", new Collision { gameObject = p.gameObject }, true);
+                    Messages.Send(p.gameObject, "OnCollisionEnter", new Collision { gameObject = o.gameObject }, true);
                 }
             }
             foreach (KeyValuePair<Collider, Collider> pair in left)
@@ -257,13 +252,6 @@ namespace UnityEngine
                     Messages.Send(p.gameObject, "OnTriggerExit", o, true);
                 }
             }
-        }
-
-        static Collision Hit(Collider other)
-        {
-            Collision c = new Collision();
-            c.collider = other;
-            return c;
         }
 
         /// <summary>

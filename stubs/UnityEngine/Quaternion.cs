@@ -37,36 +37,6 @@ namespace UnityEngine
 
         public static Quaternion Euler(Vector3 e) { return Euler(e.x, e.y, e.z); }
 
-        /// <summary>Degrees in 0..360, read back from the rotation matrix (R = Ry * Rx * Rz).</summary>
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                float m02 = 2 * (x * z + w * y), m12 = 2 * (y * z - w * x), m22 = 1 - 2 * (x * x + y * y);
-                float m10 = 2 * (x * y + w * z), m11 = 1 - 2 * (x * x + z * z);
-                float m00 = 1 - 2 * (y * y + z * z), m20 = 2 * (x * z - w * y);
-                double ax = Math.Asin(Math.Max(-1f, Math.Min(1f, -m12)));
-                double ay, az;
-                if (Math.Abs(m12) < 0.99999f)
-                {
-                    ay = Math.Atan2(m02, m22);
-                    az = Math.Atan2(m10, m11);
-                }
-                else
-                {
-                    ay = Math.Atan2(-m20, m00);
-                    az = 0;
-                }
-                return new Vector3(Deg(ax), Deg(ay), Deg(az));
-            }
-        }
-
-        static float Deg(double rad)
-        {
-            float d = (float)(rad * Mathf.Rad2Deg) % 360f;
-            return d < 0 ? d + 360f : d;
-        }
-
         public static Quaternion Inverse(Quaternion q) { return new Quaternion(-q.x, -q.y, -q.z, q.w); }
 
         public static float Dot(Quaternion a, Quaternion b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }

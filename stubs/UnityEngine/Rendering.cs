@@ -31,7 +31,6 @@ namespace UnityEngine
         public Material material
         {
             get { return mat ?? (mat = new Material()); }
-            set { mat = value; }
         }
 
         internal override void EngineDisable()

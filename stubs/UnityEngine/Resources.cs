@@ -19,7 +19,6 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> loaded = new Dictionary<string, Object>();
         static readonly Dictionary<string, Object> placeholders = new Dictionary<string, Object>();
 
-        public static Object Load(string path) { return Load(path, typeof(Object)); }
         public static T Load<T>(string path) where T : Object { return Load(path, typeof(T)) as T; }
 
         /// <summary>Resources/path.json (or .txt): a ScriptableObject type is filled from it, anything else gets a TextAsset.</summary>

@@ -9,11 +9,7 @@ namespace UnityEngine
 
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
-        public static float realtimeSinceStartup { get; private set; }
-        /// <summary>One fixed step per frame: it equals deltaTime.</summary>
-        public static float fixedDeltaTime { get; private set; }
         public static int frameCount { get; private set; }
 
         public static float timeScale { get { return mScale; } set { mScale = Math.Max(0f, value); } }
@@ -22,16 +18,14 @@ namespace UnityEngine
         {
             frameCount++;
             unscaledDeltaTime = dt;
-            unscaledTime += dt;
-            realtimeSinceStartup += dt;
-            deltaTime = fixedDeltaTime = dt * mScale;
+            deltaTime = dt * mScale;
             time += deltaTime;
         }
 
         internal static void Reset()
         {
             mScale = 1f;
-            time = deltaTime = unscaledTime = unscaledDeltaTime = realtimeSinceStartup = fixedDeltaTime = 0f;
+            time = deltaTime = unscaledDeltaTime = 0f;
             frameCount = 0;
         }
     }

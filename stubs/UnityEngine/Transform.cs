@@ -17,7 +17,7 @@ namespace UnityEngine
         public Vector3 localPosition { get { return lp; } set { lp = value; } }
         public Quaternion localRotation { get { return lr; } set { lr = value; } }
         public Vector3 localScale { get { return ls; } set { ls = value; } }
-        public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
+        public Vector3 localEulerAngles { set { lr = Quaternion.Euler(value); } }
 
         public Vector3 position
         {
@@ -31,11 +31,10 @@ namespace UnityEngine
             set { lr = parentT != null ? Quaternion.Inverse(parentT.rotation) * value : value; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+        public Vector3 eulerAngles { set { rotation = Quaternion.Euler(value); } }
         internal Vector3 lossyScale { get { return parentT != null ? Vector3.Scale(parentT.lossyScale, ls) : ls; } }
         public Vector3 right { get { return rotation * Vector3.right; } }
         public Vector3 up { get { return rotation * Vector3.up; } }
-        public Vector3 forward { get { return rotation * Vector3.forward; } }
 
         internal Vector3 TransformPoint(Vector3 p)
         {
