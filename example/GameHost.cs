@@ -200,6 +200,22 @@ public class GameHost
         Print("State: " + (gm != null ? gm.CurrentState.ToString() : "none"));
         if (gm != null)
             Print("GUI: " + GameManager.GUI.GetComponent<Animator>().CurrentState);
+        Camera cam = Camera.main;
+        if (cam != null)
+        {
+            Vector3 c = cam.transform.position;
+            Print(string.Format(System.Globalization.CultureInfo.InvariantCulture, "Camera: field of view {0:0.0}, ({1:0.00}, {2:0.00}, {3:0.00})",
+                cam.fieldOfView, c.x, c.y, c.z));
+        }
+        AudioManager audio = GameManager.Audio;
+        if (audio != null)
+        {
+            string[] names = { "BGM", "BGS", "SE1", "SE2", "SE3", "SE4" };
+            AudioSource[] sources = { audio.BGM, audio.BGS, audio.SE1, audio.SE2, audio.SE3, audio.SE4 };
+            for (int i = 0; i < names.Length; i++)
+                Print("Audio " + names[i] + ": " + (sources[i].clip != null ? sources[i].clip.name : "no clip")
+                    + (sources[i].isPlaying ? ", playing" : ", stopped") + (sources[i].mute ? ", muted" : ", not muted"));
+        }
         PlayerController p = GameManager.Player;
         if (p != null)
         {

@@ -64,11 +64,20 @@ static class GuiBuilder
         setup.TalentsWindow = Talents(custom);
         setup.CostumesWindow = Costumes(custom, cam);
         setup.TauntsWindow = Taunts(custom);
+        // The tabs: one toggle group, each tab's smart toggle showing its panel.
         string[] tabs = { "Talents", "Costumes", "Taunts" };
-        foreach (string t in tabs)
+        GameObject[] panels = { setup.TalentsWindow.gameObject, setup.CostumesWindow.gameObject, setup.TauntsWindow.gameObject };
+        for (int i = 0; i < 3; i++)
         {
-            string show = t + " Panel";
-            GameObject tab = Ui.Button(custom, t + " Tab", new EventDelegate(() => Tab(tabs, show)));
+            string t = tabs[i];
+            GameObject tab = Ui.Sprite(custom, t + " Tab").gameObject;
+            tab.AddComponent<BoxCollider>();
+            UIToggle toggle = tab.AddComponent<UIToggle>();
+            toggle.group = 1;
+            toggle.startsActive = t == "Talents";
+            UISmartToggledObjects smart = tab.AddComponent<UISmartToggledObjects>();
+            smart.activate = new List<GameObject> { panels[i] };
+            smart.deactivate = new List<GameObject>();
             UISelectButton sel = tab.AddComponent<UISelectButton>();
             sel.Sprite = tab.GetComponent<UISprite>();
             sel.StartSelected = t == "Talents";
@@ -102,7 +111,7 @@ static class GuiBuilder
 
         GameObject stats = Panel("Statistics");
         foreach (string s in new[] { "games", "jumps", "d_jumps", "rolls", "sneaks", "gears", "stars", "keys", "tokens",
-            "score", "best_score", "magnets", "shields", "gear_doublers", "meter_doublers", "rifts", "teleports", "deaths",
+            "score", "best_score", "magnets", "shields", "teleports", "deaths",
             "save_me", "tricks", "m_cart", "c_slide", "tunnels", "w_monsters", "f_bridges", "c_missions", "gears_spent",
             "stars_spent", "tokens_spent" })
         {
@@ -223,14 +232,6 @@ static class GuiBuilder
         GameObject b = Ui.Button(g, name, Ui.D(gui, "OnMenuButtonClicked"));
         b.SetActive(false);
         return b;
-    }
-
-    /// <summary>Shows one tab's panel of the Customize window (found from the running GUI).</summary>
-    static void Tab(string[] tabs, string show)
-    {
-        Transform custom = GameManager.GUI.transform.Find("Customize");
-        foreach (string t in tabs)
-            custom.Find(t + " Panel").gameObject.SetActive(t + " Panel" == show);
     }
 
     static GameObject MainMenu(out GratisButton gratis)

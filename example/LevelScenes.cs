@@ -46,22 +46,24 @@ static partial class LevelScenes
         init.Manager = manager;
         init.Localizer = localizer;
 
-        float start = level.IsStartLevel ? 40 : 30;
+        // The pieces start at x 0, where LevelGenerator and PlayerController.CanTeleport measure the
+        // level from; the intro lies before them.
+        float start = level.IsStartLevel ? -40 : -30;
         LevelGenerator gen = Ui.Go(null, "Level Generator").AddComponent<LevelGenerator>();
         gen.Data = level.IsMiniGame ? bonus : data;
         gen.LastBlock = lastBlock;
         gen.Length = 10;
-        gen.StartingPosition = new Vector3(start, Y0, 0);
+        gen.StartingPosition = new Vector3(0, Y0, 0);
 
-        GameObject intro = At(null, "Intro", 0, Y0);
-        Floor(intro, -10, start);
-        At(null, "Respawn", 2, Y0).AddComponent<Respawn>();
-        At(null, "Setup Player", 0, Y0).AddComponent<SetupPlayerOnLoad>();
+        GameObject intro = At(null, "Intro", start, Y0);
+        Floor(intro, -10, -start);
+        At(null, "Respawn", start + 2, Y0).AddComponent<Respawn>();
+        At(null, "Setup Player", start, Y0).AddComponent<SetupPlayerOnLoad>();
         BestScoreLabel best = At(intro, "Best Score Sign", 6, 3).AddComponent<BestScoreLabel>();
         best.label = best.gameObject.AddComponent<TextMesh>();
 
         // The zone trap sets: hazards overhead, only a jump meets them.
-        TrapsActivator traps = At(intro, "Traps", start - 7, 0).AddComponent<TrapsActivator>();
+        TrapsActivator traps = At(intro, "Traps", -start - 7, 0).AddComponent<TrapsActivator>();
         traps.Japan = TrapSet(traps.gameObject, "Japan Traps", DeathType.Acid);
         traps.Ice = TrapSet(traps.gameObject, "Ice Traps", DeathType.Normal);
         traps.Desert = TrapSet(traps.gameObject, "Desert Traps", DeathType.Sand);
@@ -85,7 +87,7 @@ static partial class LevelScenes
         }
         if (level.IsMiniGame)
         {
-            GameObject copter = At(null, "Mini Copter", 4, Y0 + 4);
+            GameObject copter = At(null, "Mini Copter", start + 4, Y0 + 4);
             copter.AddComponent<CharacterController>();
             copter.AddComponent<MeshRenderer>();
             CopterController cc = copter.AddComponent<CopterController>();
@@ -108,7 +110,7 @@ static partial class LevelScenes
     /// </summary>
     static void CameraRig(GameObject intro)
     {
-        GameObject cam = At(Ui.Go(null, "Camera Rig"), "Main Camera", 6, Y0 + 2.5f);
+        GameObject cam = At(Ui.Go(null, "Camera Rig"), "Main Camera", intro.transform.position.x + 6, Y0 + 2.5f);
         cam.transform.localPosition += new Vector3(0, 0, -12);
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>();

@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using Melmetra.GearJackBH;
 
 /// <summary>
-/// Named counters in three tables picked by the stat's type: the current run (Run, Game), the
-/// active missions (Mission) and the lifetime totals (every other type).
+/// Named counters in three tables picked by the stat's type: the current run (Run, Game, Gems,
+/// Teleport), the active missions (Mission) and the lifetime totals (every other type).
 /// </summary>
 public class GameStats
 {
@@ -13,7 +13,7 @@ public class GameStats
 
     private Dictionary<string, int> Table(StatsType type)
     {
-        if (type == StatsType.Run || type == StatsType.Game)
+        if (type == StatsType.Run || type == StatsType.Game || type == StatsType.Gems || type == StatsType.Teleport)
             return Run;
         return type == StatsType.Mission ? Missions : Totals;
     }

@@ -18,6 +18,7 @@ public class LaunchTests : HostFixture
         Host = new GameHost(Dir);
         Assert.Contains("[Unibill] Initialise -> SUCCESS", Host.Startup);
         Assert.Contains("[GUI] GUI: Logo", Host.Startup);
+        Assert.Contains("[PlayGames] isSignedIn() -> False\n[PlayGames] authenticate() -> not signed in", Host.Startup);
         Assert.Equal(60, Application.targetFrameRate);
         Assert.Contains("[GUI] GUI: Show Main Menu", Run("wait 3"));
 
@@ -27,6 +28,8 @@ public class LaunchTests : HostFixture
         Assert.Equal(GameManager.DB.CostumeData.Costumes.Count, GridButtons());
         Run("click Taunts Tab");
         Assert.Equal(GameManager.DB.TauntData.Taunts.Count, GridButtons());
+        Run("click Talents Tab");
+        Assert.Equal(GameManager.DB.TalentData.Talents.Count, GridButtons());
 
         List<string> firstThree = GameManager.DB.MissionData.Elements.Take(3).Select(m => m.Id).ToList();
         string shown = Run("click Close Talents", "click Missions");

@@ -7,9 +7,9 @@ using Xunit;
 public class LevelTests : RunFixture
 {
     /// <summary>
-    /// Seed 22: pickups at x 40 and 110 (star +5, key +9.5, magnet +14, shield +18.5, gear doubler +23,
-    /// meter doubler +27.5, tokens +32, one drawn at random +37: a big gear, then a rift), gears at x 80
-    /// (five, a big one, a coin block at 103).
+    /// Seed 22: pickups at x 0 and 70 (star +5, key +9.5, magnet +14, shield +18.5, gear doubler +23,
+    /// meter doubler +27.5, tokens +32, one drawn at random +37: a big gear, then a rift), gears at x 40
+    /// (five, a big one, a coin block at 63).
     /// </summary>
     [Fact]
     public void PickupsPayOutAndPowerUpsRunOut()
@@ -23,29 +23,29 @@ public class LevelTests : RunFixture
         Run("wait 1");
         Assert.Equal(10, score.Score - s);
 
-        Assert.Contains("[Unibill] CreditBalance(stars, 1) -> 1", RunTo(46));
-        RunTo(50);
+        Assert.Contains("[Unibill] CreditBalance(stars, 1) -> 1", RunTo(6));
+        RunTo(10);
         Assert.Equal(1, SaveSystem.Inventory.GetItem("keys"));
-        RunTo(70);
+        RunTo(30);
         Assert.True(Player.Magnet.IsEnabled && Player.Shield.IsEnabled && Player.GearDoubler.IsEnabled && Player.MeterDoubler.IsEnabled);
         s = score.Score;
         Run("wait 1");
         Assert.Equal(15, score.Score - s);
-        RunTo(80);
+        RunTo(40);
         Assert.Equal(1, SaveSystem.Inventory.Tokens.Counts["tokens"]);
         Assert.Equal(2 * 5, score.Gears); // the big gear, doubled
 
         Transform block = Piece("Gears").Find("Coins Block");
-        RunTo(110);
+        RunTo(70);
         Assert.True(score.Gears - 10 > 2 * (5 + 5)); // doubled, and the lucky gear talent doubles some again
         Assert.NotNull(Piece("Gears").Find("Item gear").GetComponent<Attract>());
         foreach (Transform coin in block)
             Assert.False(coin.GetComponent<Renderer>().enabled);
 
-        RunTo(150);
+        RunTo(110);
         Assert.Equal(GameState.Teleporting, Game);
-        Assert.Equal(1, Total("rifts"));
-        // The magnet (talent: +2 s; picked again at x 124) outlasts the gear doubler picked after it.
+        Assert.Equal(1, RunStat("rifts"));
+        // The magnet (talent: +2 s; picked again at x 84) outlasts the gear doubler picked after it.
         for (int i = 0; i < 600 && Player.GearDoubler.IsEnabled; i++)
             Run("wait 0.034");
         Assert.True(Player.Magnet.IsEnabled);
@@ -59,16 +59,25 @@ public class LevelTests : RunFixture
         Launch(5);
         BuyTalent(4, 1);
         Start();
-        RunTo(60);
+        RunTo(20);
         for (int i = 0; i < 600 && Player.Shield.IsEnabled; i++)
             Run("wait 0.034");
         Assert.True(Player.Magnet.IsEnabled);
     }
 
-    /// <summary>Seed 16: no pit nor rift in the start level; the next zone has a rift at x 96.</summary>
+    /// <summary>
+    /// Seed 105: a run with no input reaches the last block. Seed 16: no pit nor rift in the start
+    /// level; the next zone has a rift at x 66.
+    /// </summary>
     [Fact]
     public void LevelEndAndRiftTeleportToFasterHarderZones()
     {
+        Launch(105);
+        Start();
+        RunTo(1000);
+        Assert.Equal(GameState.Teleporting, Game);
+        Assert.True(X >= Piece("Last Block").position.x);
+
         Launch(16);
         BuyTalent(2, 1);
         Start();
@@ -82,40 +91,40 @@ public class LevelTests : RunFixture
         Assert.NotEqual(ZoneType.Japan, GameManager.CurrentLevel.Type);
         Assert.True(GameManager.Score.Score >= score + 100);
         Assert.True(Player.Speed > speed);
-        Assert.InRange(X, 2, 20);
+        Assert.InRange(X, -28, -10);
 
         // The difficulty follows the multiplier as it was before this teleport: 2 gives medium.
         string zone = GameManager.CurrentLevel.Name;
         RunTo(1000);
-        Assert.Equal(1, Total("rifts"));
+        Assert.Equal(1, RunStat("rifts"));
         Assert.Equal(GameDifficulty.Medium, GameManager.Instance.GameDifficulty);
         Assert.Equal(3, GameManager.Score.Multi);
         Run("wait 1.5");
         Assert.NotEqual(zone, GameManager.CurrentLevel.Name);
     }
 
-    /// <summary>Seed 53 (hard): a cart at x 76, a cable at 126, a slide at 216; seed 4: a trick at 48.</summary>
+    /// <summary>Seed 53 (hard): a cart at x 36, a cable at 86, a slide at 176; seed 4: a trick at 8.</summary>
     [Fact]
     public void CartCableSlideAndTrickCarryThePlayer()
     {
         Launch(53);
         Start(GameDifficulty.Hard);
-        RunTo(77);
+        RunTo(37);
         Assert.Equal("JKCartSlidingState", State);
         Run("press roll");
         Assert.Equal(0.6f, Player.CachedController.height);
         Run("release roll");
         Assert.Equal(1.7f, Player.CachedController.height);
         Assert.Equal(new[] { "JKCartSlidingState", "JKRunState" }, States(3));
-        Assert.True(X > 100);
+        Assert.True(X > 60);
 
-        RunTo(127);
+        RunTo(87);
         Assert.Equal("JKSlidingState", State);
         Assert.False(Player.enabled);
         Assert.Contains("JKLandingState", States(3));
-        Assert.True(X > 155);
+        Assert.True(X > 115);
 
-        RunTo(217);
+        RunTo(177);
         Assert.Equal("JKSlidingState", State);
         Assert.False(Player.SuitController.Jack.enabled);
         Assert.Contains("JKLandingState", States(2.5f));
@@ -124,7 +133,7 @@ public class LevelTests : RunFixture
 
         Launch(4);
         Start();
-        RunTo(49);
+        RunTo(9);
         Assert.True(Player.Trick);
         Run("wait 0.4");
         Assert.Equal(0.5f, Time.timeScale);
@@ -152,7 +161,7 @@ public class LevelTests : RunFixture
         Assert.NotNull(GameObject.Find("Mission Icon"));
         Assert.True(SaveSystem.Missions.Active[1].IsCompleted);
 
-        string over = RunTo(60) + Run("wait 8");
+        string over = RunTo(20) + Run("wait 8");
         Assert.Contains("[GUI] GUI: Mission Complete", over);
         Assert.Equal("XP 100%", Label(over, "XP"));
         Assert.Equal("1", Label(over, "Player Level"));
@@ -170,8 +179,8 @@ public class LevelTests : RunFixture
     }
 
     /// <summary>
-    /// Seed 5: sneaking on flat ground, the cliff's landing (shake and sound at x 101-102) with
-    /// vibration off, the hill's zoom at x 112 and its reset at 144, the rift at 186.
+    /// Seed 5: sneaking on flat ground, the cliff's landing (shake and sound at x 61-62) with
+    /// vibration off, the hill's zoom at x 72 and its reset at 104, the rift at 146.
     /// </summary>
     [Fact]
     public void CameraZoomsAndShakes()
@@ -179,22 +188,22 @@ public class LevelTests : RunFixture
         Launch(5);
         Run("click Options", "click Toggle Vibrations", "click Close Options");
         Start();
-        RunTo(45);
+        RunTo(5);
         Run("press sneak", "wait 1");
         Assert.InRange(Fov, 50, 55);
         Run("release sneak", "wait 1.5");
         Assert.True(Fov > 58);
 
-        Assert.DoesNotContain("Vibrate", RunTo(103));
+        Assert.DoesNotContain("Vibrate", RunTo(63));
         Assert.Equal("Quake", GameManager.Audio.SE2.clip.name);
         Assert.NotEqual(Vector3.zero, GameObject.Find("Camera Rig").transform.localPosition);
         Run("wait 0.3");
         Assert.Equal("Impact", GameManager.Audio.SE3.clip.name);
 
-        RunTo(113);
+        RunTo(73);
         Run("wait 1.5");
         Assert.InRange(Fov, 45, 50);
-        RunTo(145);
+        RunTo(105);
         Run("wait 2.5");
         Assert.True(Fov > 58);
 
@@ -208,21 +217,21 @@ public class LevelTests : RunFixture
     }
 
     /// <summary>
-    /// Seed 5 (medium): the debug switch at x 35, an abyss piece at 80 (lights on at start, a sign off
-    /// on leaving x 84, a bird flying off at 86); seed 4 (hard): a volcano at 40 (rolling stone
-    /// started at 44, a sprout); seed 3 (medium): a press over x 49 closing from 43.
+    /// Seed 5 (medium): the debug switch at x -5, an abyss piece at 40 (lights on at start, a sign off
+    /// on leaving x 44, a bird flying off at 46); seed 4 (hard): a volcano at 0 (rolling stone
+    /// started at 4, a sprout); seed 3 (medium): a press over x 9 closing from 3.
     /// </summary>
     [Fact]
     public void LevelPropsDoTheirPart()
     {
         Launch(5);
         Start(GameDifficulty.Medium);
-        Assert.Equal("JKRunState", Label(RunTo(36), "Debug State"));
+        Assert.Equal("JKRunState", Label(RunTo(-4), "Debug State"));
         Assert.NotNull(GameObject.Find("Lights"));
         Assert.NotNull(GameObject.Find("Jump Sign"));
         Transform abyss = Piece("Abyss");
         Assert.DoesNotContain("Sign Trigger", Host.Buttons());
-        RunTo(87);
+        RunTo(47);
         Assert.False(abyss.Find("Jump Sign").gameObject.activeSelf);
         Assert.True(abyss.Find("Bird").GetComponent<Animation>().IsPlaying("Fly"));
         Assert.Equal(1, SaveSystem.Stats.Get("birds", StatsType.Normal));
@@ -232,10 +241,10 @@ public class LevelTests : RunFixture
         Assert.Null(GameObject.Find("Steam"));
         Transform volcano = Piece("Volcano");
         Transform stone = volcano.Find("Rolling Stone");
-        RunTo(45);
+        RunTo(5);
         Assert.True(stone.gameObject.activeSelf);
         Run("wait 1");
-        Assert.True(stone.position.x < 76);
+        Assert.True(stone.position.x < 36);
         Collider sprout = volcano.Find("Sprout").GetComponent<Collider>();
         for (int i = 0; i < 120 && !sprout.enabled; i++)
             Run("wait 0.034");
@@ -244,7 +253,7 @@ public class LevelTests : RunFixture
 
         Launch(3);
         Start(GameDifficulty.Medium);
-        string press = RunTo(48);
+        string press = RunTo(8);
         Assert.Contains("[Handheld] Vibrate()", press);
         Assert.True(Piece("Tunnel").Find("Press").GetComponent<AudioSource>().isPlaying);
     }
@@ -266,7 +275,7 @@ public class LevelTests : RunFixture
                 LevelGenerator gen = Find<LevelGenerator>("Level Generator");
                 Assert.Equal(10, gen.transform.childCount);
                 Assert.Contains("the length of the level is " + LevelGenerator.LevelLength + " meters", play);
-                float x = 40;
+                float x = 0;
                 for (int i = 0; i < 10; i++)
                 {
                     Transform piece = gen.transform.GetChild(i);
@@ -275,7 +284,7 @@ public class LevelTests : RunFixture
                     if (i == 9)
                     {
                         Assert.Equal("Last Block", name);
-                        Assert.Contains(gen.Data.LevelElements, e => e.Size == LevelGenerator.LevelLength - (x - 40));
+                        Assert.Contains(gen.Data.LevelElements, e => e.Size == LevelGenerator.LevelLength - x);
                         break;
                     }
                     Assert.True(System.Array.IndexOf(easy, name) >= 0 || upTo.Take(d).Any(names => names.Contains(name)), name);

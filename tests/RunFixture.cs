@@ -38,7 +38,7 @@ public abstract class RunFixture : HostFixture
     }
 
     /// <summary>
-    /// Play, then Start, then the cutscene's 3 s (the player is then near x = 32). `difficulty` is
+    /// Play, then Start, then the cutscene's 3 s (the player is then near x = -8). `difficulty` is
     /// what the run's teleports would have raised it to (the level is drawn at it).
     /// </summary>
     protected string Start(GameDifficulty difficulty = GameDifficulty.Easy)

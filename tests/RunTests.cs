@@ -27,7 +27,7 @@ public class RunTests : RunFixture
         Assert.False(PlatformCamera.Instance.GetComponent<Animator>().enabled);
 
         int score = int.Parse(Label(cutscene, "Run Score"));
-        string run = RunTo(95);
+        string run = RunTo(55);
         Assert.True(int.Parse(Label(run, "Run Score")) > score + 50);
         Assert.True(int.Parse(Label(run, "Run Gears")) >= 5);
     }
@@ -37,7 +37,7 @@ public class RunTests : RunFixture
     {
         Launch(5);
         Start();
-        RunTo(40);
+        RunTo(0);
         Run("press jump");
         Assert.Equal("JKJumpState", State);
         Run("wait 0.1", "release jump", "wait 0.1", "press jump", "release jump");
@@ -58,13 +58,13 @@ public class RunTests : RunFixture
         Assert.Equal(new[] { 2, 1, 1, 1 }, new[] { RunStat("jumps"), RunStat("d_jumps"), RunStat("rolls"), RunStat("sneaks") });
     }
 
-    /// <summary>Seed 5: a cliff (its top x 96.5-100, 3.5 up), then a hill going down from x 131.</summary>
+    /// <summary>Seed 5: a cliff (its top x 56.5-60, 3.5 up), then a hill going down from x 91.</summary>
     [Fact]
     public void GlideOffTheCliffThenFallLandAndGrindDownTheHill()
     {
         Launch(5);
         Start();
-        RunTo(98.5f);
+        RunTo(58.5f);
         Run("press sneak");
         Assert.Equal(new[] { "JKSneakState", "JKFallSneakState" }, States(1.6f));
         Assert.True(Player.SuitController.Copter.activeSelf);
@@ -75,7 +75,7 @@ public class RunTests : RunFixture
         Assert.False(Player.SuitController.Copter.activeSelf);
         Assert.Equal(20f, Player.Gravity);
 
-        RunTo(131);
+        RunTo(91);
         Assert.Contains("JKGrindState", States(1.2f));
     }
 
@@ -120,7 +120,7 @@ public class RunTests : RunFixture
         Assert.NotNull(GameObject.Find("000 - Manager"));
         Assert.NotNull(GameObject.Find("Initializer"));
         Assert.Contains("Changing Game State To: Started", Run("click Start", "wait 1"));
-        Assert.True(X > 5);
+        Assert.True(X > -35);
 
         Launch(0);
         Run("click Play");

@@ -6,15 +6,15 @@ using Xunit;
 public class TrapTests : RunFixture
 {
     /// <summary>
-    /// The start level's trap set hangs over x 33 (a jump meets it); seed 4's breakable wall at x 50
-    /// is solid; seed 5 (medium) has an abyss from x 92.
+    /// The start level's trap set hangs over x -7 (a jump meets it); seed 4's breakable wall at x 10
+    /// is solid; seed 5 (medium) has an abyss from x 52.
     /// </summary>
     [Fact]
     public void TrapsAndFallsKillThenSaveMeComesAfterTwoSeconds()
     {
         Launch(0);
         Start();
-        RunTo(31);
+        RunTo(-9);
         Run("press jump", "wait 0.3", "release jump");
         Assert.Equal(GameState.Death, Game);
         Assert.NotNull(GameObject.Find("Death Acid(Clone)"));
@@ -24,13 +24,13 @@ public class TrapTests : RunFixture
 
         Launch(4);
         Start(GameDifficulty.Impossible);
-        RunTo(60);
+        RunTo(20);
         Assert.False(Player.Alive);
-        Assert.InRange(X, 48, 50);
+        Assert.InRange(X, 8, 10);
 
         Launch(5);
         Start(GameDifficulty.Medium);
-        RunTo(120);
+        RunTo(80);
         Assert.False(Player.Alive);
         Assert.True(Player.transform.position.y < -30);
     }
@@ -47,8 +47,8 @@ public class TrapTests : RunFixture
     {
         Launch(seed);
         Start(difficulty);
-        Assert.Equal(40, Piece(piece).position.x);
-        RunTo(40 + at);
+        Assert.Equal(0, Piece(piece).position.x);
+        RunTo(at);
         if (move != null)
             Run("press " + move, "wait " + hold.ToString(System.Globalization.CultureInfo.InvariantCulture), "release " + move);
         Run("wait 2");
@@ -57,15 +57,15 @@ public class TrapTests : RunFixture
             Assert.Equal(1, SaveSystem.Stats.Get(stat, StatsType.Pickup));
     }
 
-    /// <summary>A shield (seed 8: x 98) saves from the pit (x 134); the breaker talent breaks the wall; second chance.</summary>
+    /// <summary>A shield (seed 8: x 58) saves from the pit (x 94); the breaker talent breaks the wall; second chance.</summary>
     [Fact]
     public void ShieldBreakerAndSecondChanceSaveTheRun()
     {
         Launch(8);
         Start();
-        RunTo(100);
+        RunTo(60);
         Assert.True(Player.Shield.IsEnabled);
-        Assert.Contains("Changing Game State To: Teleporting", RunTo(140));
+        Assert.Contains("Changing Game State To: Teleporting", RunTo(100));
         Assert.True(Player.Alive);
         Assert.False(Player.Shield.IsEnabled);
 
@@ -83,14 +83,14 @@ public class TrapTests : RunFixture
         Launch(5);
         BuyTalent(0, 5);
         Start();
-        RunTo(31);
+        RunTo(-9);
         int deaths = Total("deaths");
         Assert.Contains("Changing Game State To: Teleporting", Run("press jump", "wait 0.3", "release jump"));
         Assert.True(Player.Alive);
         Assert.Equal(deaths, Total("deaths"));
     }
 
-    /// <summary>Seed 7: a pit at x 52, then (after a save) the desert, whose trap set hangs over x 23.</summary>
+    /// <summary>Seed 7: a pit at x 12, then (after a save) the desert, whose trap set hangs over x -7.</summary>
     [Fact]
     public void SaveMeByStarsDoublesThePriceAndCheapPartsTakesOneOff()
     {
@@ -98,7 +98,7 @@ public class TrapTests : RunFixture
         BuyTalent(3, 1);
         Unibiller.CreditBalance("stars", 3);
         Start();
-        string first = RunTo(60) + Run("wait 2.5");
+        string first = RunTo(20) + Run("wait 2.5");
         Assert.Equal("x1", Label(first, "Save Me Cost"));
         string saved = Run("click Save Me");
         Assert.Contains("[Unibill] DebitBalance(stars, 1) -> 2", saved);
@@ -107,7 +107,7 @@ public class TrapTests : RunFixture
 
         Run("wait 1.5");
         Assert.Equal("Desert", GameManager.CurrentLevel.Name);
-        RunTo(21);
+        RunTo(-9);
         Run("press jump", "wait 0.3", "release jump");
         Assert.False(Player.Alive);
         Run("wait 2.5");
@@ -117,20 +117,20 @@ public class TrapTests : RunFixture
         Assert.Equal(GameState.Teleporting, Game);
     }
 
-    /// <summary>Seed 10: the pit at x 52, then the ice level, whose trap set hangs over x 23.</summary>
+    /// <summary>Seed 10: the pit at x 12, then the ice level, whose trap set hangs over x -7.</summary>
     [Fact]
     public void SaveMeByVideoOnceThenTheCountdownEndsTheRun()
     {
         Launch(10);
         Start();
-        RunTo(60);
+        RunTo(20);
         Run("wait 2.5");
         string video = Run("click Save Me Video");
         Assert.Contains("[Ads] Show", video);
         Assert.Contains("Changing Game State To: Saved", video);
 
         Run("wait 1.5");
-        RunTo(21);
+        RunTo(-9);
         Run("press jump", "wait 0.3", "release jump", "wait 2.5");
         Assert.Contains("Save Me", Host.Buttons());
         Assert.DoesNotContain("Save Me Video", Host.Buttons());
@@ -138,17 +138,18 @@ public class TrapTests : RunFixture
         Assert.Contains("Changing Game State To: Over", over);
         Assert.Contains("[GUI] GUI: Game Over", over);
         Assert.Contains("[GUI] GUI: Score", Run("wait 1"));
+        Assert.Equal(GameManager.Score.Multi, Total("teleports"));
     }
 
-    /// <summary>Seed 0: two runs end in the pit near x 55, the second with fewer points.</summary>
+    /// <summary>Seed 0: two runs end in the pit near x 15, the second with fewer points.</summary>
     [Fact]
     public void GameOverCreditsTheWalletKeepsTheBestAndReloadsOnRestartOrHome()
     {
         Launch(0);
         Start();
-        RunTo(36);
+        RunTo(-4);
         Run("press jump", "release jump");
-        string over = RunTo(60) + Run("wait 8");
+        string over = RunTo(20) + Run("wait 8");
         ScoreManager score = GameManager.Score;
         Assert.Contains("[Unibill] CreditBalance(gears, " + score.Gears + ")", over);
         Assert.Equal(score.Gears, Balance("gears"));
@@ -166,7 +167,7 @@ public class TrapTests : RunFixture
         Assert.Contains("Changing Game State To: Idle", restart);
         Assert.Contains("Level Generated", restart);
         Assert.Equal(GameState.Started, Game);
-        over = RunTo(60) + Run("wait 8");
+        over = RunTo(20) + Run("wait 8");
         Assert.True(score.FinalScore < best);
         Assert.Equal("Your-Result", Find<UISprite>("Result").spriteName);
         Assert.DoesNotContain("DISTANCE", over);

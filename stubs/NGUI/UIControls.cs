@@ -81,11 +81,15 @@ public class UIButton : MonoBehaviour
     }
 }
 
-/// <summary>Checkbox: OnClick flips value; a change runs onChange with UIToggle.current set.</summary>
+/// <summary>
+/// Checkbox: OnClick flips value; a change runs onChange with UIToggle.current set. In a group (not 0)
+/// one toggle is on: turning one on turns the others off, and a tap on the one that is on leaves it on.
+/// </summary>
 public class UIToggle : MonoBehaviour
 {
     public static UIToggle current;
 
+    public int group;
     public bool startsActive;
     public List<EventDelegate> onChange = new List<EventDelegate>();
     bool mValue, mSet;
@@ -97,6 +101,12 @@ public class UIToggle : MonoBehaviour
         {
             mSet = true;
             if (mValue == value) return;
+            if (value && group != 0)
+            {
+                foreach (GameObject go in GameObject.All)
+                    foreach (UIToggle other in go.GetComponents<UIToggle>())
+                        if (other != this && other.group == group) other.value = false;
+            }
             mValue = value;
             UIToggle prev = current;
             current = this;
@@ -112,7 +122,7 @@ public class UIToggle : MonoBehaviour
 
     void OnClick()
     {
-        if (enabled) value = !value;
+        if (enabled && !(group != 0 && mValue)) value = !value;
     }
 }
 
