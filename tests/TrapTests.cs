@@ -146,6 +146,7 @@ public class TrapTests : RunFixture
     public void GameOverCreditsTheWalletKeepsTheBestAndReloadsOnRestartOrHome()
     {
         Launch(0);
+        SaveSystem.Stats.Set("teleports", 9); // lifetime; the game over adds the Multi of 1
         Start();
         RunTo(-4);
         Run("press jump", "release jump");
@@ -159,6 +160,7 @@ public class TrapTests : RunFixture
         foreach (string board in new[] { "DISTANCE", "GEARS", "TELEPORTS" })
             Assert.Contains("[PlayGames] submitScore(LEADERBOARD_" + board + "_ID_PLACEHOLDER, ", over);
         Assert.Contains("[PlayGames] unlockAchievement(ach_first_game)", over);
+        Assert.Contains("[PlayGames] unlockAchievement(ach_teleporter)", over);
         Assert.Equal(1, Total("jumps"));
         Assert.Equal(0, RunStat("jumps"));
         int best = score.FinalScore;
