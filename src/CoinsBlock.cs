@@ -32,14 +32,13 @@ public class CoinsBlock : MonoBehaviour
 	}	
 	
 	/// <summary>
-	/// Hides items within reach. Already hidden items keep matching and replay the sound on each
-	/// check.
+	/// Hides items within reach; already hidden items are skipped, so each plays the sound once.
 	/// </summary>
 	void Check()
 	{
 		for(int i = 0; i < Items.Length; i++)
 		{
-			if((Items[i].position - GameManager.Player.CachedTransform.position).sqrMagnitude <= sqrCollectingDistance)
+			if(Items[i].GetComponent<Renderer>().enabled && (Items[i].position - GameManager.Player.CachedTransform.position).sqrMagnitude <= sqrCollectingDistance)
 			{
 				GameManager.Audio.PlaySE(SoundEffect.Item, 1.0f);
 				

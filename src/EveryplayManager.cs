@@ -49,7 +49,7 @@ public class EveryplayManager : MonoBehaviour {
 				break;
 			case GameState.Idle:
 				if (SaveSystem.Settings.VideoRecording) {
-					if (rec || !Everyplay.IsPaused()) {
+					if (rec || Everyplay.IsPaused()) {
 						Everyplay.StopRecording();
 					}
 				}
@@ -60,8 +60,8 @@ public class EveryplayManager : MonoBehaviour {
 	private void SetMetaData() {
 		Everyplay.SetMetadata("score", GameManager.Score.Score);
 		Everyplay.SetMetadata("gears", GameManager.Score.Gears);
-		// Stored under the key "teleports" although the value is the score multiplier.
-		Everyplay.SetMetadata("teleports", GameManager.Score.Multi);
+		// The multiplier starts at 1, so the teleports are one fewer.
+		Everyplay.SetMetadata("teleports", GameManager.Score.Multi - 1);
 	}
 
 	public void OnReadyForRecording(bool enabled) {

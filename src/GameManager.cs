@@ -282,7 +282,7 @@ public sealed class GameManager : MonoBehaviour {
             case GameState.Started:
                 InitializePlayer();
                 SaveSystem.Stats.Add("games", 1, StatsType.General);
-                // Teleport is polled every second; Death and Teleporting stop it, Teleported
+                // Teleport is polled every second; Death, Over and Teleporting stop it, Teleported
                 // starts it again.
                 InvokeRepeating("CheckTeleport", 0, 1);
 
@@ -291,6 +291,7 @@ public sealed class GameManager : MonoBehaviour {
                 CancelInvoke("CheckTeleport");
                 break;
             case GameState.Over:
+                CancelInvoke("CheckTeleport");
                 this.GameDifficulty = GameDifficulty.Easy;
                 CurrentLevel = Levels[0];
                 break;

@@ -18,10 +18,9 @@ public class JKGrindState : SKState<PlayerController>
 		if (GameManager.Input.Jumping && _context.CanJump())
 		{
             _context.Machine.changeState<JKJumpState>();
+            return;
 		}
 
-        // This test follows the jump test, so a later change in the same call can override the
-        // jump.
         if (GroundChecker.Grinding < 0.15f || GroundChecker.Falling)
 		{
             _context.Machine.changeState<JKRunState>();

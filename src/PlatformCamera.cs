@@ -81,8 +81,9 @@ public class PlatformCamera : MonoBehaviour {
 				break;
 			case ZoomState.Teleported:
 				Zoom(CameraData.Settings[4].Offset, CameraData.Settings[4].FOW, CameraData.Settings[4].Speed);
-				// Teleported holds its zoom until ResetZoom runs 0.35 s later.
-				Invoke("ResetZoom", 0.35f);
+				// Teleported holds its zoom until ResetZoom runs 0.35 s later, scheduled once.
+				if(!IsInvoking("ResetZoom"))
+					Invoke("ResetZoom", 0.35f);
 				break;
 			case ZoomState.Custom:
 				Zoom(customZoomSettings.Offset, customZoomSettings.FOW, customZoomSettings.Speed);

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class Respawn : MonoBehaviour
 {
-    void Awake()
+    void OnEnable()
     {
         Events.instance.AddListener<GameStateChanged>(this.OnGameStateChanged);
     }

@@ -195,7 +195,7 @@ public class ScoreManager : MonoBehaviour
     void OnTeleporting()
     {
         CancelInvoke("CalculateScore");
-        // Multi counts teleports, and the game-over event reports it as teleports.
+        // Multi starts at 1 and grows by one a teleport; the game-over event reports Multi - 1 as teleports.
         Multi++;
     }
 
@@ -245,7 +245,7 @@ public class ScoreManager : MonoBehaviour
         parameters.Add("score", FinalScore);
         parameters.Add("gears", Gears);
         parameters.Add("stars", Stars);
-        parameters.Add("teleports", Multi);
+        parameters.Add("teleports", Multi - 1);
         parameters.Add("record", IsNewRecord);
 
         Analytics.CustomEvent(evento, parameters);
@@ -253,7 +253,7 @@ public class ScoreManager : MonoBehaviour
         if (GameManager.Instance.AndroidStore == AndroidStore.GooglePlay)
         {
             PlayGameServices.submitScore("LEADERBOARD_GEARS_ID_PLACEHOLDER", Gears, string.Empty);
-            PlayGameServices.submitScore("LEADERBOARD_TELEPORTS_ID_PLACEHOLDER", Multi, string.Empty);
+            PlayGameServices.submitScore("LEADERBOARD_TELEPORTS_ID_PLACEHOLDER", Multi - 1, string.Empty);
         }
         else if (GameManager.Instance.AndroidStore == AndroidStore.Amazon)
         {
@@ -266,6 +266,6 @@ public class ScoreManager : MonoBehaviour
     {
         SaveSystem.Stats.Add("score", FinalScore, StatsType.LastMatch);
         SaveSystem.Stats.Add("gears", Gears, StatsType.LastMatch);
-        SaveSystem.Stats.Add("teleports", Multi, StatsType.LastMatch);
+        SaveSystem.Stats.Add("teleports", Multi - 1, StatsType.LastMatch);
     }
 }

@@ -179,6 +179,7 @@ public class ShopWindow : MonoBehaviour
 	/// </summary>
 	private IEnumerator OpenPage (string app, string url)
 	{
+		isAppLeft = false;
 		Application.OpenURL(app);
 		yield return new WaitForSeconds(1f);
 		if(isAppLeft)

@@ -93,9 +93,8 @@ public class WindowSaveMe : MonoBehaviour {
 	}
 	
 	private void RemoveStar() {	
-		// The check uses CostMultiplier while the debit uses effectiveCost, which is one less when
-		// the talent is owned.
-		if (ownedStars >= CostMultiplier) {
+		// The check and the debit both use effectiveCost, which is one less when the talent is owned.
+		if (ownedStars >= effectiveCost) {
 			Unibiller.DebitBalance("stars", (decimal)effectiveCost);
 			RefreshOwnedStars();
 		}
@@ -105,14 +104,14 @@ public class WindowSaveMe : MonoBehaviour {
 		ownedStars = (int) Unibiller.GetCurrencyBalance("stars");
 		DiamondsCost.text = "x" + effectiveCost.ToString();
 		DiamondCounterLabel.text = ownedStars.ToString();
-		Button.alpha = (ownedStars >= CostMultiplier) ? 1.0f : 0.3f;
+		Button.alpha = (ownedStars >= effectiveCost) ? 1.0f : 0.3f;
 	}
 	
 	public void OnSaveMeClicked() {
 		// The collider flag keeps a second click from charging twice before the state change
 		// lands.
 		if (Button.GetComponent<Collider>().enabled) {
-			if (ownedStars >= CostMultiplier) {
+			if (ownedStars >= effectiveCost) {
 				SaveSystem.Stats.Add("save_me", 1, Melmetra.GearJackBH.StatsType.Service);
 				Button.GetComponent<Collider>().enabled = false;
 				RemoveStar();
@@ -125,9 +124,13 @@ public class WindowSaveMe : MonoBehaviour {
 	}
 
 	public void OnWatchVideoClicked() {
-		// The countdown stops so the timer cannot end the game while the ad plays.
+		// The countdown stops so the timer cannot end the game while the ad plays (it pauses the game).
 		StopCoroutine("CountDown");
 		UnityADSManager.Show(string.Empty, OnVideoWatched);
+		// A skipped, failed or unfinished video revives nothing, so the countdown runs again.
+		if (GameManager.Instance.CurrentState == GameState.Death) {
+			StartCoroutine("CountDown");
+		}
 	}
 
 	private void OnVideoWatched(string reward) {

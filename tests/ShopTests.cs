@@ -25,10 +25,11 @@ public class ShopTests : HostFixture
     {
         Launch();
         Run("click Shop");
+        UnityEngine.Object.FindObjectsOfType<ShopWindow>()[0].gameObject.SendMessage("OnApplicationPause", true); // an earlier pause
         foreach (string site in new[] { "Facebook", "Twitter" })
         {
             int before = Balance("gears");
-            Run("click " + site, "click Buy Product");
+            Assert.Contains("[Application] OpenURL(http", Run("click " + site, "click Buy Product", "wait 1.5"));
             Assert.Equal(before + 200, Balance("gears"));
             Run("click " + site);
             Assert.DoesNotContain("Buy Product", Host.Buttons());

@@ -96,12 +96,12 @@ public class TrapTests : RunFixture
     {
         Launch(7);
         BuyTalent(3, 1);
-        Unibiller.CreditBalance("stars", 3);
+        Unibiller.CreditBalance("stars", 2);
         Start();
         string first = RunTo(20) + Run("wait 2.5");
         Assert.Equal("x1", Label(first, "Save Me Cost"));
         string saved = Run("click Save Me");
-        Assert.Contains("[Unibill] DebitBalance(stars, 1) -> 2", saved);
+        Assert.Contains("[Unibill] DebitBalance(stars, 1) -> 1", saved);
         Assert.Contains("Changing Game State To: Saved", saved);
         Assert.Equal(2, WindowSaveMe.CostMultiplier);
 
@@ -112,7 +112,7 @@ public class TrapTests : RunFixture
         Assert.False(Player.Alive);
         Run("wait 2.5");
         Assert.Equal("x1", Text("Save Me Cost")); // the price is 2 now; cheap parts takes one star off
-        Assert.Contains("[Unibill] DebitBalance(stars, 1) -> 1", Run("click Save Me"));
+        Assert.Contains("[Unibill] DebitBalance(stars, 1) -> 0", Run("click Save Me"));
         Assert.Equal(4, WindowSaveMe.CostMultiplier);
         Assert.Equal(GameState.Teleporting, Game);
     }
@@ -122,6 +122,7 @@ public class TrapTests : RunFixture
     public void SaveMeByVideoOnceThenTheCountdownEndsTheRun()
     {
         Launch(10);
+        SaveSystem.Stats.Set("teleports", 9); // lifetime; the game over adds the run's one teleport
         Start();
         RunTo(20);
         Run("wait 2.5");
@@ -137,8 +138,10 @@ public class TrapTests : RunFixture
         string over = Run("wait 4");
         Assert.Contains("Changing Game State To: Over", over);
         Assert.Contains("[GUI] GUI: Game Over", over);
-        Assert.Contains("[GUI] GUI: Score", Run("wait 1"));
-        Assert.Equal(GameManager.Score.Multi, Total("teleports"));
+        string score = Run("wait 1");
+        Assert.Contains("[GUI] GUI: Score", score);
+        Assert.Equal(10, Total("teleports"));
+        Assert.Contains("[PlayGames] unlockAchievement(ach_teleporter)", score);
     }
 
     /// <summary>Seed 0: two runs end in the pit near x 15, the second with fewer points.</summary>
@@ -146,7 +149,6 @@ public class TrapTests : RunFixture
     public void GameOverCreditsTheWalletKeepsTheBestAndReloadsOnRestartOrHome()
     {
         Launch(0);
-        SaveSystem.Stats.Set("teleports", 9); // lifetime; the game over adds the Multi of 1
         Start();
         RunTo(-4);
         Run("press jump", "release jump");
@@ -160,7 +162,6 @@ public class TrapTests : RunFixture
         foreach (string board in new[] { "DISTANCE", "GEARS", "TELEPORTS" })
             Assert.Contains("[PlayGames] submitScore(LEADERBOARD_" + board + "_ID_PLACEHOLDER, ", over);
         Assert.Contains("[PlayGames] unlockAchievement(ach_first_game)", over);
-        Assert.Contains("[PlayGames] unlockAchievement(ach_teleporter)", over);
         Assert.Equal(1, Total("jumps"));
         Assert.Equal(0, RunStat("jumps"));
         int best = score.FinalScore;

@@ -45,6 +45,7 @@ namespace UnityEngine
 
         public void CancelInvoke() { invokes.RemoveAll(p => ReferenceEquals(p.owner, this)); }
         public void CancelInvoke(string methodName) { invokes.RemoveAll(p => ReferenceEquals(p.owner, this) && p.method == methodName); }
+        public bool IsInvoking(string methodName) { return invokes.Exists(p => ReferenceEquals(p.owner, this) && p.method == methodName); }
 
         /// <summary>Runs the routine to its first yield now; an inactive object starts nothing.</summary>
         public Coroutine StartCoroutine(IEnumerator routine) { return Run(routine, null); }
