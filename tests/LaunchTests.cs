@@ -4,7 +4,7 @@ using Melmetra.GearJackBH;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Launch, the main menu's plain windows, quitting and a second launch (jobs 1, 23, 24, 27, 28).</summary>
+/// <summary>Launch, the main menu's plain windows, quitting and a second launch.</summary>
 public class LaunchTests : HostFixture
 {
     int GridButtons()

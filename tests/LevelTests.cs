@@ -3,7 +3,7 @@ using Melmetra.GearJackBH;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Pickups, teleports, rides, missions, camera, level props, level generation (jobs 5, 9-11, 21, 25, 26).</summary>
+/// <summary>Pickups, teleports, rides, missions, camera, level props, level generation.</summary>
 public class LevelTests : RunFixture
 {
     /// <summary>

@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>The options window and the mute buttons (job 18), kept at the next launch.</summary>
+/// <summary>The options window and the mute buttons, kept at the next launch.</summary>
 public class OptionsTests : HostFixture
 {
     [Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-/// <summary>A run from Play and Start, the controls, movement, pause and recording, a development start (jobs 2-4, 19, 22, 29).</summary>
+/// <summary>A run from Play and Start, the controls, movement, pause and recording, a development start.</summary>
 public class RunTests : RunFixture
 {
     [Fact]

@@ -2,7 +2,7 @@ using System;
 using System.Text.RegularExpressions;
 using Xunit;
 
-/// <summary>The shop, the free star and the notifications (jobs 16, 17, 20) and the 24 h window.</summary>
+/// <summary>The shop, the free star and the notifications and the 24 h window.</summary>
 public class ShopTests : HostFixture
 {
     const string StarNote = "You got a free star!";

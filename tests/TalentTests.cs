@@ -1,6 +1,6 @@
 using Xunit;
 
-/// <summary>The talents window (job 13) and the cost rule it rests on.</summary>
+/// <summary>The talents window and the cost rule it rests on.</summary>
 public class TalentTests : HostFixture
 {
     [Fact]

@@ -2,7 +2,7 @@ using Melmetra.GearJackBH;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Traps and death, Save Me, game over (jobs 6-8).</summary>
+/// <summary>Traps and death, Save Me, game over.</summary>
 public class TrapTests : RunFixture
 {
     /// <summary>

@@ -1,7 +1,7 @@
 using Xunit;
 
 /// <summary>
-/// The treasure window (job 12). No level runs from the menu here, so the run's end is driven as the
+/// The treasure window. No level runs from the menu here, so the run's end is driven as the
 /// game does it: the Death state (Save Me after 2 s), the Save Me countdown, then Game Over.
 /// </summary>
 public class TreasureTests : HostFixture

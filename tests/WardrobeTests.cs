@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The costumes and taunts windows (jobs 14, 15) and the rules they rest on.</summary>
+/// <summary>The costumes and taunts windows and the rules they rest on.</summary>
 public class WardrobeTests : HostFixture
 {
     /// <summary>Whether the grid button's check mark shows (what: Costume or Taunt).</summary>

@@ -68,7 +68,7 @@ namespace UnityEngine
             if (i >= 0) pendingScene = i;
         }
 
-        /// <summary>One frame of dt unscaled seconds, in the contract's order.</summary>
+        /// <summary>One frame of dt unscaled seconds, in Unity's order.</summary>
         public static void Step(float dt)
         {
             inFrame = true;
