@@ -291,12 +291,12 @@ static class GuiBuilder
         b.IconSprite = Ui.Sprite(b.gameObject, "Talent Icon", "");
         b.Slider = Ui.Add<UISlider>(b.gameObject, "Talent Level");
         w.TalentBtn = b.gameObject;
-        w.B = Ui.Label(panel, "Talent Hint", "Choose a talent").gameObject;
-        w.A = Ui.Go(panel, "Talent Details", false);
-        w.Sprite = Ui.Sprite(w.A, "Talent Picture", "");
-        w.Title = Ui.Label(w.A, "Talent Title");
-        w.Description = Ui.Label(w.A, "Talent Description");
-        w.BuyButton = Ui.Button(w.A, "Buy Talent", Ui.D(w, "OnTalentBuy")).GetComponent<UISprite>();
+        w.BaseColumn = Ui.Label(panel, "Talent Hint", "Choose a talent").gameObject;
+        w.SelectedColumn = Ui.Go(panel, "Talent Details", false);
+        w.Sprite = Ui.Sprite(w.SelectedColumn, "Talent Picture", "");
+        w.Title = Ui.Label(w.SelectedColumn, "Talent Title");
+        w.Description = Ui.Label(w.SelectedColumn, "Talent Description");
+        w.BuyButton = Ui.Button(w.SelectedColumn, "Buy Talent", Ui.D(w, "OnTalentBuy")).GetComponent<UISprite>();
         w.Cost = Ui.Label(w.BuyButton.gameObject, "Talent Cost");
         w.Coin = Ui.Sprite(w.BuyButton.gameObject, "Talent Coin", "Gear");
         return w;

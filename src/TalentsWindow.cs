@@ -21,7 +21,7 @@ public class TalentsWindow : MonoBehaviour
 	
 	private Talent currentTalent;
 	
-	public GameObject A, B;
+	public GameObject SelectedColumn, BaseColumn;
 	
 	#region Init
 	public void Start()
@@ -36,8 +36,8 @@ public class TalentsWindow : MonoBehaviour
 	
 	public void OnEnable()
 	{
-		B.SetActive(true);
-		A.SetActive(false);
+		BaseColumn.SetActive(true);
+		SelectedColumn.SetActive(false);
 		
 		Table.transform.parent.GetComponent<UIScrollView>().ResetPosition();
 	} 
@@ -46,8 +46,8 @@ public class TalentsWindow : MonoBehaviour
 	#region Events
 	public void OnTalentButtonSelected(Talent t, TalentButton b)
 	{
-		B.SetActive(false);
-		A.SetActive(true);
+		BaseColumn.SetActive(false);
+		SelectedColumn.SetActive(true);
 		
 		Sprite.spriteName = t.Icon;
 		Sprite.width = (int)(Sprite.GetAtlasSprite().width * 0.8f);
