@@ -76,7 +76,7 @@ public class Collectable : MonoBehaviour {
 			GameManager.Score.AddGears(GameManager.Player.GearDoubler.IsEnabled ? item.Value * 2 : item.Value);
 			GameManager.Audio.PlaySE(SoundEffect.Item, 0.18f);
 		} else if (item.Action == ActionType.ChangeStars) {
-			Unibiller.CreditBalance("stars", (decimal)item.Value);
+			Unibiller.CreditBalance("stars", item.Value);
 			GameManager.Audio.PlaySE(SoundEffect.SpecialItem, 0.25f);
 			SaveSystem.Stats.Add("stars", item.Value, Melmetra.GearJackBH.StatsType.Gems);
 		} else if (item.Action == ActionType.ChangeKeys) {

@@ -41,11 +41,11 @@ public class UnityADSManager : MonoBehaviour {
 		// sound and saves.
 		switch(reward) {
 			case "gg1": 
-				Unibiller.CreditBalance("gears", (decimal)100);
+				Unibiller.CreditBalance("gears", 100);
 				GameManager.GUI.Notification.Show(Localization.Get("newrewardgears"), NotificationType.Shop);
 				break;
 			case "ps1": 
-				Unibiller.CreditBalance("stars", (decimal)1);
+				Unibiller.CreditBalance("stars", 1);
 				GameManager.GUI.Notification.Show(Localization.Get("newrewardstar"), NotificationType.Shop);
 				break;
 		}

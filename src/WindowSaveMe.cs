@@ -1,5 +1,4 @@
 using System.Collections;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Analytics;
 
@@ -95,7 +94,7 @@ public class WindowSaveMe : MonoBehaviour {
 	private void RemoveStar() {	
 		// The check and the debit both use effectiveCost, which is one less when the talent is owned.
 		if (ownedStars >= effectiveCost) {
-			Unibiller.DebitBalance("stars", (decimal)effectiveCost);
+			Unibiller.DebitBalance("stars", effectiveCost);
 			RefreshOwnedStars();
 		}
 	}
@@ -137,7 +136,7 @@ public class WindowSaveMe : MonoBehaviour {
 		// The reward counts only if the player is still dead, so a late callback cannot revive a
 		// finished run.
 		if (GameManager.Instance.CurrentState == GameState.Death) {
-			Analytics.CustomEvent("saveMeVideoWatched", (IDictionary<string, object>)null);
+			Analytics.CustomEvent("saveMeVideoWatched", null);
 			CalculateCostMultiplier();
 			SaveSystem.Stats.Add("save_me", 1, Melmetra.GearJackBH.StatsType.Service);
 			GameManager.Instance.ChangeGameState(GameState.Saved);
