@@ -231,8 +231,8 @@ public class ScoreManager : MonoBehaviour
         notificatedNewRecord = false;
 
         // Credit wallet balance
-        Unibiller.CreditBalance("gears", (decimal)Gears);
-        Unibiller.CreditBalance("stars", (decimal)Stars);
+        Unibiller.CreditBalance("gears", Gears);
+        Unibiller.CreditBalance("stars", Stars);
 
         // ManageBestScore must run before the analytics event below. After Best is raised,
         // IsNewRecord still holds because FinalScore equals Best.
@@ -240,7 +240,6 @@ public class ScoreManager : MonoBehaviour
 
         SetStats();
 
-        string evento = "gameOver";
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         parameters.Add("score", FinalScore);
         parameters.Add("gears", Gears);
@@ -248,7 +247,7 @@ public class ScoreManager : MonoBehaviour
         parameters.Add("teleports", Multi - 1);
         parameters.Add("record", IsNewRecord);
 
-        Analytics.CustomEvent(evento, parameters);
+        Analytics.CustomEvent("gameOver", parameters);
 
         if (GameManager.Instance.AndroidStore == AndroidStore.GooglePlay)
         {
