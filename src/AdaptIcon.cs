@@ -9,7 +9,6 @@ public class AdaptIcon : MonoBehaviour
 	public void Awake () 
 	{
 		Sprite.spriteName = AndroidSprite;
-		Vector3 position = new Vector3(0, 15, 0);
-		Sprite.transform.localPosition = position;
+		Sprite.transform.localPosition = new Vector3(0, 15, 0);
 	}
 }

@@ -14,7 +14,7 @@ public class MissionButton : MonoBehaviour {
 		// index must be a valid slot in Missions.Active. A completed mission shows its description
 		// only, while an open one also shows progress over target.
 		mission = SaveSystem.Missions.Active[index];		
-		Text.text = string.Format("{0}", mission.IsCompleted ? ParseMissionText(mission, true, "[99ff00]") : ParseMissionTextLong(mission, "[99ff00]"));
+		Text.text = mission.IsCompleted ? ParseMissionText(mission, true, "[99ff00]") : ParseMissionTextLong(mission, "[99ff00]");
 		Check.color = mission.IsCompleted ? Color.green : Color.white;
 	}
 	
@@ -24,9 +24,7 @@ public class MissionButton : MonoBehaviour {
 	/// NGUI colour tag.
 	/// </summary>
 	public static string ParseMissionTextLong(Melmetra.GearJackBH.Mission mission, string color = "[99ff00]"){
-		int playerProgress = 0;
-		
-			playerProgress = SaveSystem.Stats.Get(mission.Conditions[0].StatsName, mission.Conditions[0].StatsType);
+		int playerProgress = SaveSystem.Stats.Get(mission.Conditions[0].StatsName, mission.Conditions[0].StatsType);
 		
 		string data = Localization.Get(string.Format ("{0}_desc", mission.Id));
 		data = data.Replace("{value}", string.Format("{0}{1}[-]", color, mission.Conditions[0].Value));

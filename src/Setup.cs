@@ -37,14 +37,13 @@ public class Setup : MonoBehaviour
     {
 		GameManager.GUI.ShowLogo();
 
-        string evento = "deviceInfo";
         Dictionary<string, object> parameters = new Dictionary<string, object>();
         parameters.Add("type", SystemInfo.deviceModel);
         parameters.Add("system", SystemInfo.operatingSystem);
         parameters.Add("memory", SystemInfo.systemMemorySize);
         parameters.Add("gpu_memory", SystemInfo.graphicsMemorySize);
 
-        Analytics.CustomEvent(evento, parameters);
+        Analytics.CustomEvent("deviceInfo", parameters);
 
         TalentsWindow.PopulateGrid();
         CostumesWindow.PopulateGrid();

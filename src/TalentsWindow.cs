@@ -177,8 +177,7 @@ public class TalentsWindow : MonoBehaviour
 	public string ParseDescriptionText(string id, string from)
 	{
 		// Swaps the "{value}" placeholder in the localized description for the next level's value.
-		string temp = Localization.Get(id + "_desc").Replace("{value}", from);
-		return temp;
+		return Localization.Get(id + "_desc").Replace("{value}", from);
 	}
 
 #endregion
