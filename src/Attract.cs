@@ -6,15 +6,15 @@ using UnityEngine;
 public class Attract : MonoBehaviour {
 
 	private Transform cTransform;
-	private Rigidbody r;
+	private Rigidbody body;
 	private Vector3 offset = new Vector3(0, 0.5f, 0);
 	private float speed = 4.0f;
 
 	void Start () {
 		cTransform = transform;
 		// Kinematic, so it moves only by the position writes below and physics does not push it.
-		r = gameObject.AddComponent<Rigidbody>();
-		r.isKinematic = true;
+		body = gameObject.AddComponent<Rigidbody>();
+		body.isKinematic = true;
 	}
 
 	void Update () {

@@ -60,13 +60,13 @@ public class Collectable : MonoBehaviour {
 
 		// The idle animation is set again on every call, even when the look did not change.
 		if (item.AddIdleEffect != ItemEffect.None) {
-			Animation a = _Sprite.GetComponent<Animation>(); 
+			Animation anim = _Sprite.GetComponent<Animation>(); 
 			if (item.AddIdleEffect == ItemEffect.Rotate) {
-				a.clip = a.GetClip("Rotate");
+				anim.clip = anim.GetClip("Rotate");
 			} else if (item.AddIdleEffect == ItemEffect.Scale) {
-				a.clip = a.GetClip("Bounce");
+				anim.clip = anim.GetClip("Bounce");
 			}
-			a.Play();
+			anim.Play();
 		}
 	}
 	

@@ -82,8 +82,8 @@ public class CutsceneManager : MonoBehaviour {
 	/// Jack Scared
 	public void JackScared(int n = 1) {
 		// Only 1 turns the scared state on; any other value turns it off.
-		bool s = (n == 1) ? true : false;
-		GameManager.Player.Animator.SetBool("Death Sand", s);
-		GameManager.Player.ShowWarning(s);
+		bool scared = n == 1;
+		GameManager.Player.Animator.SetBool("Death Sand", scared);
+		GameManager.Player.ShowWarning(scared);
 	}
 }

@@ -22,7 +22,7 @@ public class GroundChecker : MonoBehaviour
     RaycastHit hit;
     Transform cachedTransform;
     Animator PlayerAnimator;
-    int g = 0;
+    int slopeHits = 0;
     
     void Start()
     {
@@ -38,15 +38,15 @@ public class GroundChecker : MonoBehaviour
         {
             if(hit.normal.x > 0.2f)
             {
-                // g counts consecutive hits with normal.x above 0.2; Grinding is only reported
+                // slopeHits counts consecutive hits with normal.x above 0.2; Grinding is only reported
                 // from the third, about 0.45 s at the default interval.
-                g++;
+                slopeHits++;
             } else
             {
-                g = 0;
+                slopeHits = 0;
             }
 
-            if(g >= 3)
+            if(slopeHits >= 3)
             {
                 Grinding = hit.normal.x;
             } else

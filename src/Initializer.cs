@@ -14,10 +14,10 @@ public class Initializer : MonoBehaviour
         // In release builds, or when a GameManager is already running, this object removes itself.
         if (Debug.isDebugBuild && GameManager.Instance == null)
         {
-            GameObject obj = GameObject.FindGameObjectWithTag("Manager");
+            GameObject existingManager = GameObject.FindGameObjectWithTag("Manager");
             // The tag check avoids a second manager when one exists in the scene but has not run
             // Awake yet.
-            if(obj == null)
+            if(existingManager == null)
             {
                 GameObject localizer = (GameObject)Instantiate(Localizer,
                                                                Vector3.zero,

@@ -361,19 +361,19 @@ public class PlayerController : MonoBehaviour
     public void SetRunningAnimation()
     {
         // Rounded first, e.g. 15.6 becomes 16 and selects stance 2.
-        double i = Math.Round(speed);
+        double roundedSpeed = Math.Round(speed);
 
-        if (i >= RUN_THREE_THREESOLD)
+        if (roundedSpeed >= RUN_THREE_THREESOLD)
         {
             cachedAnimator.SetFloat("Run Stance", 3);
             this.BallAnimation["Rolling"].speed = 1.5f;
 
-        } else if (i >= RUN_TWO_THREESOLD)
+        } else if (roundedSpeed >= RUN_TWO_THREESOLD)
         {
             cachedAnimator.SetFloat("Run Stance", 2);
             this.BallAnimation["Rolling"].speed = 1.35f;
 
-        } else if (i >= RUN_ONE_THREESOLD)
+        } else if (roundedSpeed >= RUN_ONE_THREESOLD)
         {
             this.BallAnimation["Rolling"].speed = 1.25f;
             cachedAnimator.SetFloat("Run Stance", 1);

@@ -26,7 +26,7 @@ public class TreasureWindow : MonoBehaviour
 	
 	private bool open = false;
 	
-	private Reward r;
+	private Reward reward;
 	private int value;
 
 	private ShuffleBag RewardsBag = new ShuffleBag();
@@ -104,25 +104,25 @@ public class TreasureWindow : MonoBehaviour
 		{
 			inventory.RemoveItem("g_keys", 1);
 			// The bag returns an index into the same list it was filled from in Awake.
-			r = GoldRewards.Rewards[GoldRewardsBag.Get(1f)];
+			reward = GoldRewards.Rewards[GoldRewardsBag.Get(1f)];
 		}
 		else
 		{
 			inventory.RemoveItem("keys", 1);
-			r = Rewards.Rewards[RewardsBag.Get(1f)];
+			reward = Rewards.Rewards[RewardsBag.Get(1f)];
 		}
 
-		TreasureIcon.spriteName = r.Icon;
+		TreasureIcon.spriteName = reward.Icon;
 		TreasureIcon.width = (int)(TreasureIcon.GetAtlasSprite().width * 0.6f);
 		TreasureIcon.height = (int)(TreasureIcon.GetAtlasSprite().height * 0.6f);
 		
 		// The upper bound is made inclusive: Min 5 and Max 10 gives a value from 5 to 10.
-		value = Random.Range(r.MinValue, r.MaxValue + 1);
+		value = Random.Range(reward.MinValue, reward.MaxValue + 1);
 		TreasureQuantity.text = value.ToString("x###");
 		TreasureTween.PlayForward();
 		TouchToOpen.SetActive(false);
 		
-		switch(r.Action)
+		switch(reward.Action)
 		{
 		case ActionType.ChangeGears:
 			GameManager.Score.Gears += value;
@@ -160,7 +160,7 @@ public class TreasureWindow : MonoBehaviour
 		UpdateKeys();
 		
 		// A gear reward under 25 plays the fail sound; 25 is also what each key is worth in Cash.
-		if(r.Action == ActionType.ChangeGears && value < 25)
+		if(reward.Action == ActionType.ChangeGears && value < 25)
 		{
 			GameManager.Audio.PlaySE(SoundEffect.Fail, 1.0f);
 		}

@@ -22,7 +22,7 @@ public class Trick : MonoBehaviour
 	/// <summary>
 	/// Ends the trick: restores the falling animation, the animator speed and normal time scale.
 	/// </summary>
-	void OnComplete(object T)
+	void OnComplete(object tween)
 	{
 		GameManager.Player.Animator.CrossFade("Falling", 0.1f);
 		GameManager.Player.ReduceGravity(0.1f);
