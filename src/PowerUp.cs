@@ -13,7 +13,7 @@ public class PowerUp : MonoBehaviour {
 	public bool IsTrigger = true;
 
 	private GameObject thisGo;
-	private float duration;
+	private float endTime;
 
 	protected virtual void OnEnable() {
 		// Checks once per second, so expiry can fall up to a second late.
@@ -42,11 +42,11 @@ public class PowerUp : MonoBehaviour {
 	public virtual void Refresh() {
 		IsEnabled 	= true;
 		// Each pickup restarts the full duration from now; it does not add to what is left.
-		duration 	= Time.time + BaseDuration;
+		endTime 	= Time.time + BaseDuration;
 	}
 
 	protected virtual void Check() {
-		if (duration < Time.time) {
+		if (endTime < Time.time) {
 			Disable();
 		}
 	}

@@ -108,8 +108,8 @@ public class ScoreManager : MonoBehaviour
                 return;
 
             // Multipliers
-            int multi = GameManager.Player.MeterDoubler.IsEnabled ? 1 + Multi * 2 : 1 + Multi;
-            Score += multi;
+            int points = GameManager.Player.MeterDoubler.IsEnabled ? 1 + Multi * 2 : 1 + Multi;
+            Score += points;
             SaveSystem.Stats.Set("score", FinalScore, StatsType.Game);
             if (IsNewRecord && !notificatedNewRecord)
             {
