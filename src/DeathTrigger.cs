@@ -7,7 +7,7 @@ public class DeathTrigger : MonoBehaviour
 	public Transform SpawnPoint;
 	
 	public bool IsSolid = false;
-	public Vector3 Offset = new Vector3(0, 0, 0);
+	public Vector3 Offset = Vector3.zero;
 	public float ResetTime = 2.0f;
 	
 	/// <summary>

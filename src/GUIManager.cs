@@ -110,7 +110,7 @@ public class GUIManager : MonoBehaviour
         _animator.SetTrigger("Game Over");
         // Three or more completed missions show the mission panel first and skip the treasure
         // panel in this call.
-        if (GameManager.Missions.Completed >= 3)
+        if (GameManager.Missions.Completed >= GameManager.Missions.MaxMissions)
         {
             _animator.SetBool("Mission Complete", true);
             return;

@@ -53,27 +53,27 @@ public class PlatformCamera : MonoBehaviour {
 			// From Idle, panoramic wins over sneaking, and sneaking wins over a custom zoom.
 			case ZoomState.Idle:
 				if(panoramic == true)
-					zoomState = (ZoomState.Panoramic);
+					zoomState = ZoomState.Panoramic;
 				else if(sneaking == true)
-					zoomState = (ZoomState.Sneaking);
+					zoomState = ZoomState.Sneaking;
 				else if(customZoom == true)
-					zoomState = (ZoomState.Custom);
+					zoomState = ZoomState.Custom;
 				break;
 			case ZoomState.Panoramic:
 				// Settings is indexed by slot: 0 default, 1 panoramic, 2 sneaking, 3 teleporting,
 				// 4 teleported. The list needs at least five entries.
 				Zoom(CameraData.Settings[1].Offset, CameraData.Settings[1].FOW, CameraData.Settings[1].Speed);
 				if(panoramic == false)
-					zoomState = (ZoomState.Reset);
+					zoomState = ZoomState.Reset;
 				break;
 			case ZoomState.Sneaking:
 				Zoom(CameraData.Settings[2].Offset, CameraData.Settings[2].FOW, CameraData.Settings[2].Speed);
 				if(panoramic == true)
-					zoomState = (ZoomState.Panoramic);
+					zoomState = ZoomState.Panoramic;
 				else  if(customZoom == true)
-					zoomState = (ZoomState.Custom);
+					zoomState = ZoomState.Custom;
 				else if(sneaking == false)
-					zoomState = (ZoomState.Reset);
+					zoomState = ZoomState.Reset;
 				break;
 			// Teleporting has no exit here and waits for the Teleported game state.
 			case ZoomState.Teleporting:
@@ -88,16 +88,16 @@ public class PlatformCamera : MonoBehaviour {
 			case ZoomState.Custom:
 				Zoom(customZoomSettings.Offset, customZoomSettings.FOW, customZoomSettings.Speed);
 				if(customZoom == false)
-					zoomState = (ZoomState.Reset);
+					zoomState = ZoomState.Reset;
 				break;
 			case ZoomState.Reset:
 				Zoom(CameraData.Settings[0].Offset, CameraData.Settings[0].FOW, CameraData.Settings[0].Speed);
 				// Idle returns only once FOV is within 0.05 of the default, so the lerp must be
 				// able to get that close.
 				if(Mathf.Abs(_camera.fieldOfView - CameraData.Settings[0].FOW) < 0.05f)
-					zoomState = (ZoomState.Idle);
+					zoomState = ZoomState.Idle;
 				else if(sneaking == true)
-					zoomState = (ZoomState.Sneaking);
+					zoomState = ZoomState.Sneaking;
 				break;
 		}
 	}
@@ -109,7 +109,7 @@ public class PlatformCamera : MonoBehaviour {
 			ZoomCheck();
 
 			// Set after ZoomCheck, so a height change takes effect on the next frame.
-			panoramic = Target.position.y > PanoramicHeight ? true : false;
+			panoramic = Target.position.y > PanoramicHeight;
 
 			// Falling below -30 while alive raises a trap death and skips following for this
 			// frame.
@@ -140,10 +140,10 @@ public class PlatformCamera : MonoBehaviour {
 					CapturePlayer();
 				break;
 			case GameState.Teleporting:
-				zoomState = (ZoomState.Teleporting);
+				zoomState = ZoomState.Teleporting;
 				break;
 			case GameState.Teleported:
-				zoomState = (ZoomState.Teleported);
+				zoomState = ZoomState.Teleported;
 				CapturePlayer();
 				break;
 			case GameState.Death:
@@ -159,7 +159,7 @@ public class PlatformCamera : MonoBehaviour {
 
 	public void ResetZoom()
 	{
-		zoomState = (ZoomState.Reset);
+		zoomState = ZoomState.Reset;
 	}
 
 	public void CustomZoom(Vector3 offset, float fow, float speed)

@@ -28,7 +28,7 @@ public class UIViewport : MonoBehaviour
 		if (topLeft != null && bottomRight != null)
 		{
 			// Only topLeft's active state switches this camera on or off.
-			if ((topLeft.gameObject.activeInHierarchy))
+			if (topLeft.gameObject.activeInHierarchy)
 			{
 				Vector3 tl = sourceCamera.WorldToScreenPoint(topLeft.position);
 				Vector3 br = sourceCamera.WorldToScreenPoint(bottomRight.position);
