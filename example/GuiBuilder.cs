@@ -9,19 +9,19 @@ using UnityEngine;
 /// </summary>
 static class GuiBuilder
 {
-    static GameObject g;
+    static GameObject root;
     static GUIManager gui;
 
     public static void Build(GameObject manager, Setup setup)
     {
-        g = Ui.Go(manager, "GUI");
-        Animator anim = g.AddComponent<Animator>();
-        anim.UseUnscaledTime = true;
-        gui = g.AddComponent<GUIManager>();
-        Camera cam = Ui.Add<Camera>(g, "UI Camera");
+        root = Ui.Go(manager, "GUI");
+        Animator anim = root.AddComponent<Animator>();
+        anim.updateMode = AnimatorUpdateMode.UnscaledTime;
+        gui = root.AddComponent<GUIManager>();
+        Camera cam = Ui.Add<Camera>(root, "UI Camera");
         cam.gameObject.AddComponent<UICamera>();
 
-        Notifications n = Ui.Add<Notifications>(g, "Notifications");
+        Notifications n = Ui.Add<Notifications>(root, "Notifications");
         GameObject pop = Ui.Sprite(n.gameObject, "Notification", null, false).gameObject;
         n.Anim = pop.AddComponent<Animation>();
         n.Anim.clip = Ui.Clip("Notify", 2.5f);
@@ -33,7 +33,7 @@ static class GuiBuilder
         n.ShopIcon = Ui.Sprite(pop, "Shop Icon", null, false).gameObject;
         gui.Notification = n;
 
-        GameObject cd = Ui.Go(g, "CountDown", false);
+        GameObject cd = Ui.Go(root, "CountDown", false);
         cd.AddComponent<Resume>();
         Animation ca = cd.AddComponent<Animation>();
         ca.UseUnscaledTime = true;
@@ -136,7 +136,7 @@ static class GuiBuilder
             mb.Check = Ui.Sprite(mb.gameObject, "Mission " + (i + 1) + " Check", "Check");
         }
         GameObject closeMissions = Close("Close Missions");
-        GameObject cont = Ui.Button(g, "Continue", Ui.D(gui, "UpdateMissions"), Ui.D(gui, "ShowTreasurePanel"));
+        GameObject cont = Ui.Button(root, "Continue", Ui.D(gui, "UpdateMissions"), Ui.D(gui, "ShowTreasurePanel"));
         cont.SetActive(false);
 
         GameObject quit = Panel("Quit Window");
@@ -224,12 +224,12 @@ static class GuiBuilder
 
     static GameObject Panel(string name)
     {
-        return Ui.Go(g, name, false);
+        return Ui.Go(root, name, false);
     }
 
     static GameObject Close(string name)
     {
-        GameObject b = Ui.Button(g, name, Ui.D(gui, "OnMenuButtonClicked"));
+        GameObject b = Ui.Button(root, name, Ui.D(gui, "OnMenuButtonClicked"));
         b.SetActive(false);
         return b;
     }

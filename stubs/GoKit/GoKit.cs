@@ -148,7 +148,7 @@ public class GoSpline
 }
 
 /// <summary>GoKit's Transform extension.</summary>
-public static class GoKitTransformExtensions
+public static class GoKitTweenExtensions
 {
     /// <summary>Offsets the local position, fading over duration, then puts it back. A new shake of
     /// a shaking transform restarts that shake around the same base.</summary>

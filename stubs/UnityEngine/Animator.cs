@@ -88,6 +88,8 @@ namespace UnityEngine
         }
     }
 
+    public enum AnimatorUpdateMode { Normal, UnscaledTime }
+
     /// <summary>
     /// Keeps parameters; with a controller, runs its states in the frame's engine update (after the
     /// scripts' Update, so a trigger and bools set in the same frame are seen together).
@@ -96,8 +98,8 @@ namespace UnityEngine
     {
         public float speed = 1f;
         public RuntimeAnimatorController runtimeAnimatorController;
-        /// <summary>Stand-in only: timed exits and events run on unscaled time (GUI while paused).</summary>
-        public bool UseUnscaledTime;
+        /// <summary>UnscaledTime: timed exits and events run on unscaled time (GUI while paused).</summary>
+        public AnimatorUpdateMode updateMode;
 
         /// <summary>Runtime state per instance, so copies made from one prefab never share it.</summary>
         class Run
@@ -219,7 +221,7 @@ namespace UnityEngine
                 return;
             int gen = r.gen;
             float from = r.time;
-            r.time += (UseUnscaledTime ? Time.unscaledDeltaTime : dt) * speed;
+            r.time += (updateMode == AnimatorUpdateMode.UnscaledTime ? Time.unscaledDeltaTime : dt) * speed;
             foreach (AnimatorStandInState.Ev e in s.events.ToArray())
             {
                 if (e.time >= from && e.time < r.time)
