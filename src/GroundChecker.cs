@@ -38,8 +38,8 @@ public class GroundChecker : MonoBehaviour
         {
             if(hit.normal.x > 0.2f)
             {
-                // slopeHits counts consecutive hits with normal.x above 0.2; Grinding is only reported
-                // from the third, about 0.45 s at the default interval.
+                // slopeHits counts consecutive hits with normal.x above 0.2; Grinding is only
+                // reported from the third, about 0.45 s at the default interval.
                 slopeHits++;
             } else
             {
